@@ -1,0 +1,81 @@
+using UnityEngine;
+using System.Collections;
+using Facebook.MiniJSON;
+using BestHTTP;
+using System.Collections.Generic;
+
+public class FBGameManager : MonoBehaviour {
+
+	private string m_level;
+	private string m_score;
+	private string m_ArcadeBest;
+
+	private bool isClick;
+
+	#region MAIN_METHOD
+
+	public void OnClickFBLogIn(bool p_isShare,bool p_shareArcade = false)
+	{
+		FacebookManager.Instance.FBLogin ();				
+		StartCoroutine(LoggingInFacebook(p_isShare,p_shareArcade));
+	}
+
+	IEnumerator LoggingInFacebook(bool p_isShare, bool p_shareArcade = false){
+		while(!FacebookManager.Instance.isLoggedIn)
+			yield return null;
+		if(p_isShare && !p_shareArcade)
+			Share();
+		else if (p_isShare && p_shareArcade)
+			ShareAracde();
+		
+	}
+
+	public void Share()
+	{
+		FacebookManager.Instance.ShareScore (m_level,  m_score);
+	}
+
+	public void ShareAracde()
+	{
+		FacebookManager.Instance.ShareArcade(m_ArcadeBest);
+	}
+
+	#endregion
+
+
+	#region HELPER_METHOD
+
+	public void OnClickShareArcadeButton(string p_ArcadeBest)
+	{
+		if(isClick)return;
+		m_ArcadeBest = p_ArcadeBest;
+		if (FB.IsLoggedIn){
+			ShareAracde();
+			isClick = true;
+		}
+		else
+		{
+			OnClickFBLogIn(true,true);
+			isClick = true;
+		}
+	}
+
+	public void OnClickShareButton(string p_currentLevel, string p_score)
+	{
+		if(isClick)return;
+		m_level = p_currentLevel;
+		m_score = p_score;
+		if (FB.IsLoggedIn){
+			Share();
+			isClick = true;
+		}
+		else
+		{
+			OnClickFBLogIn(true,false);
+			isClick = true;
+		}
+	}
+
+	#endregion
+
+}
