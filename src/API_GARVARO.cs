@@ -145,7 +145,7 @@ public class API_GARVARO : MonoBehaviour {
 
         coins = p_coins;
 
-        if (Singleton<InternetChecker>.Instance.isConnectedToInternet)
+        if (NetworkChecker.instance.ChkNetState())
         {
             FBPSN_Instance = FB_GARVARO.Instance;
 

@@ -48,7 +48,7 @@ public class BGM_FT : MonoBehaviour {
 		{
 			if(GameManager_FT.instance != null){
 				// Play BGM
-				if(GameManager_FT.instance.gameMode == GameManager_FT.GameMode.Classic){
+				if(GameManager_FT.instance.gameMode == GameManager_FT.GameMode.League){
 
 					AudioClip clip;
 					if(GameManager_FT.instance.GetCurLevel() > 19){

@@ -89,7 +89,7 @@ public class Board : MonoBehaviour
         }
         else
         {
-            if (TutorialManager.instance != null && TutorialManager.instance.curState == TutorialManager.TutorialState.PLAYERTURN)
+            if (TutorialManager.instance != null && TutorialManager.instance.curState == TutorialManager.TutorialState.Playing)
             {
                 BoardBehaviour();           //board movement
             }

@@ -139,7 +139,7 @@ public class CharacterSelect : MonoBehaviour
         // sound depends on this return.
         if (PlayerPrefs.GetInt("sfxState") == 1)
             return;
-		SoundManager.PlayClip ("button_click");
+		SoundManager.PlayClip ("button_click", -1);
 	}
 
 	IEnumerator IChngSelectFocus(int movDir)
@@ -267,7 +267,7 @@ public class CharacterSelect : MonoBehaviour
 		PlayerPrefs.SetInt ("SelectedChar", selectedChar);
         if (PlayerPrefs.GetInt("sfxState") == 1)
             return;
-        SoundManager.PlayClip("select_click");
+        SoundManager.PlayClip("select_click", -1);
 
     }
 

@@ -27,7 +27,7 @@ public class GARVAROManager : MonoBehaviour {
         vouchWindow.SetActive(true);
         vouchContent.SetActive(true);
 
-        if (Singleton<InternetChecker>.Instance.isConnectedToInternet)
+        if (NetworkChecker.instance.ChkNetState())
         {
             NoInternetConnection.SetActive(false);
             if (FB_GARVARO.Instance.FBChecker)

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using UnityEngine.UI;
 
 public class GameManager_FT : MonoBehaviour {
 	public GoogleAnalyticsV4 googleAnalytics;
@@ -640,7 +639,7 @@ public class GameManager_FT : MonoBehaviour {
 						&& rocktWaveSpeed <= 0)
 					{
 						rocktCollection[i].gameObject.SetActive(true);
-						SoundManager.PlayClip("rocket_Fall");
+						SoundManager.PlayClip("rocket_Fall", -1);
 						rocktPerWave--;
 						// Resetting both counters and breaking here ends the wave. Rockets later
 						// in the array wait for the next wave's countdown.
@@ -665,7 +664,7 @@ public class GameManager_FT : MonoBehaviour {
 		PlayerPrefs.SetInt("SuperUpgrade", 0);
 
 		bHasOffer = false;
-		SoundManager.PlayClip("buzzer");
+		SoundManager.PlayClip("buzzer", -1);
 		AdMob.Instance.ShowBanner();
 
 
@@ -832,18 +831,18 @@ public class GameManager_FT : MonoBehaviour {
 			Stars[0].Play();
 			// These interim texts only animate the count upward; line 889 sets the final amount.
 			MedalsCollected.text = (medalGet / 4).ToString();
-			SoundManager.PlayClip("star_ring");
+			SoundManager.PlayClip("star_ring", -1);
 			yield return new WaitForSeconds(0.5f);
 
 			Stars[1].gameObject.SetActive(true);
 			Stars[1].Play();
 			MedalsCollected.text = (medalGet / 2).ToString();
-			SoundManager.PlayClip("star_ring");
+			SoundManager.PlayClip("star_ring", -1);
 			yield return new WaitForSeconds(0.5f);
 
 			Stars[2].gameObject.SetActive(true);
 			Stars[2].Play();
-			SoundManager.PlayClip("star_ring");
+			SoundManager.PlayClip("star_ring", -1);
 
 			medalGet /= 4;
 		}
@@ -856,18 +855,18 @@ public class GameManager_FT : MonoBehaviour {
 				Stars[0].gameObject.SetActive(true);
 				Stars[0].Play();
 				MedalsCollected.text = (medalGet / 4).ToString();
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 				yield return new WaitForSeconds(0.5f);
 
 				Stars[1].gameObject.SetActive(true);
 				Stars[1].Play();
 				MedalsCollected.text = (medalGet / 2).ToString();
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 				yield return new WaitForSeconds(0.5f);
 
 				Stars[2].gameObject.SetActive(true);
 				Stars[2].Play();
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 
 				PlayerPrefs.SetInt(lvlDetails.instance[curLevel].LevelID + " Stars Get", 3);
 			}
@@ -876,7 +875,7 @@ public class GameManager_FT : MonoBehaviour {
 				Stars[0].gameObject.SetActive(true);
 				Stars[0].Play();
 				MedalsCollected.text = (medalGet / 4).ToString();
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 				yield return new WaitForSeconds(0.5f);
 
 				Stars[1].gameObject.SetActive(true);
@@ -885,7 +884,7 @@ public class GameManager_FT : MonoBehaviour {
 				// Two stars pay half of totalMedal and one star pays a quarter, using integer
 				// division. For example, 10 medals gives 5 or 2.
 				medalGet /= 2;
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 				PlayerPrefs.SetInt(lvlDetails.instance[curLevel].LevelID + " Stars Get", 2);
 			}
 			else
@@ -894,7 +893,7 @@ public class GameManager_FT : MonoBehaviour {
 				Stars[0].Play();
 
 				medalGet /= 4;
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 				PlayerPrefs.SetInt(lvlDetails.instance[curLevel].LevelID + " Stars Get", 1);
 			}
 		}
@@ -908,18 +907,18 @@ public class GameManager_FT : MonoBehaviour {
 				Stars[0].gameObject.SetActive(true);
 				Stars[0].Play();
 				MedalsCollected.text = (medalGet / 4).ToString();
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 				yield return new WaitForSeconds(0.5f);
 
 				Stars[1].gameObject.SetActive(true);
 				Stars[1].Play();
 				MedalsCollected.text = (medalGet / 2).ToString();
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 				yield return new WaitForSeconds(0.5f);
 
 				Stars[2].gameObject.SetActive(true);
 				Stars[2].Play();
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 
 				PlayerPrefs.SetInt(lvlDetails.instance[curLevel].LevelID + " Stars Get", 3);
 			}
@@ -928,14 +927,14 @@ public class GameManager_FT : MonoBehaviour {
 				Stars[0].gameObject.SetActive(true);
 				Stars[0].Play();
 				MedalsCollected.text = (medalGet / 4).ToString();
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 				yield return new WaitForSeconds(0.5f);
 
 				Stars[1].gameObject.SetActive(true);
 				Stars[1].Play();
 
 				medalGet /= 2;
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 				PlayerPrefs.SetInt(lvlDetails.instance[curLevel].LevelID + " Stars Get", 2);
 			}
 			else
@@ -944,7 +943,7 @@ public class GameManager_FT : MonoBehaviour {
 				Stars[0].Play();
 
 				medalGet /= 4;
-				SoundManager.PlayClip("star_ring");
+				SoundManager.PlayClip("star_ring", -1);
 				PlayerPrefs.SetInt(lvlDetails.instance[curLevel].LevelID + " Stars Get", 1);
 			}
 		}

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Options screen: music and sound switches that work by swiping, plus the social login button.
 /// </summary>
-public class Option : MonoBehaviour {
+public partial class Option : MonoBehaviour {
 	[SerializeField] tk2dUIItem toggleMusic;
 	[SerializeField] tk2dUIItem toggleSFX;
 	[SerializeField] GameObject	musicSprt;

@@ -1,33 +1,12 @@
 using UnityEngine;
 
-public class Option : MonoBehaviour {
+public partial class Option : MonoBehaviour {
 
 	/// <summary>
 	/// Flags are recomputed every frame from the exact screen size.
 	/// </summary>
 	bool is3_5Inch = false;
 	bool isTablet = false;
-
-	// Use this for initialization
-	void Start ()
-	{
-	}
-
-	public void DisableFBButton()
-	{
-		if (GameObject.FindGameObjectWithTag ("FBButton") != null) {
-			// Grids with no XAnchor also hide the label; otherwise toggling the grid off and on
-			// makes it lay out again without the button.
-			if (GetComponent<UIGrid> ().XAnchor == null) {
-				GameObject.FindGameObjectWithTag ("FBLabel").SetActive (false);
-				GameObject.FindGameObjectWithTag ("FBButton").SetActive (false);
-			} else {
-				GameObject.FindGameObjectWithTag ("FBButton").SetActive (false);
-				GetComponent<UIGrid>().enabled = false;
-				GetComponent<UIGrid>().enabled = true;
-			}
-		}
-	}
 
 	public void PlaySound (int name)
 	{

@@ -17,7 +17,7 @@ public class TimeBar : MonoBehaviour
 	{
 		Timebar = transform.GetComponent<tk2dClippedSprite> ();
 
-		if (GameManager_FT.instance.gameMode == GameManager_FT.GameMode.Story) {
+		if (GameManager_FT.instance.gameMode == GameManager_FT.GameMode.League) {
 			// Each star is placed at its required time as a fraction of the limit, scaled by
 			// modifier and offset by mod2. For example, requiring 30 of 60 s with modifier 2 gives
 			// 0.5·2 + mod2.
@@ -32,7 +32,7 @@ public class TimeBar : MonoBehaviour
 
 	void LateUpdate ()
 	{
-		if (GameManager_FT.instance.gameMode == GameManager_FT.GameMode.Boss || GameManager_FT.instance.gameMode == GameManager_FT.GameMode.Story) {
+		if (GameManager_FT.instance.gameMode == GameManager_FT.GameMode.Boss || GameManager_FT.instance.gameMode == GameManager_FT.GameMode.League) {
 			//LERP from full to no bar
 
 			#region Modifier desperature

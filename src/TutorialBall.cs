@@ -69,7 +69,7 @@ public class TutorialBall : MonoBehaviour
 		}
 	
 		// The ball is removed as soon as the tutorial leaves the Start state.
-		if (TutorialManager.instance.curState != TutorialManager.TutorialState.Start)
+		if (TutorialManager.instance.curState != TutorialManager.TutorialState.Playing)
 			this.gameObject.SetActive (false);
 	}
 

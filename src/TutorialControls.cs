@@ -33,7 +33,7 @@ public class TutorialControls : Character_FT
 
 		if (Application.isEditor || Application.platform == RuntimePlatform.WindowsPlayer) 
 		{
-			if(TutorialManager.instance.curState == TutorialManager.TutorialState.Start)
+			if(TutorialManager.instance.curState == TutorialManager.TutorialState.Playing)
 			{
 				EditorControls (ref translation);
 				// Resume runs every Start frame, undoing the pause applied in other states.
@@ -41,14 +41,14 @@ public class TutorialControls : Character_FT
 			}
 		} else 
 		{
-			if(TutorialManager.instance.curState == TutorialManager.TutorialState.Start)
+			if(TutorialManager.instance.curState == TutorialManager.TutorialState.Playing)
 			{
 				TouchControls (ref translation);
 				charAnim.Resume ();
 			}
 		}
 
-		if(TutorialManager.instance.curState != TutorialManager.TutorialState.Start)
+		if(TutorialManager.instance.curState != TutorialManager.TutorialState.Playing)
 		{
 			charAnim.Pause ();
 		}
@@ -72,7 +72,7 @@ public class TutorialControls : Character_FT
 			else
 				time_throw = shotRate;
 
-			if(TutorialManager.instance.curState == TutorialManager.TutorialState.Start)
+			if(TutorialManager.instance.curState == TutorialManager.TutorialState.Playing)
 			if (TutorialManager.instance.shootEnable)
 			{
 				Anim_Shoot ();
@@ -145,7 +145,7 @@ public class TutorialControls : Character_FT
 							time_throw = shotRate;
 						
 						if (equippedBall != null) {
-							if (TutorialManager.instance.curState == TutorialManager.TutorialState.Start)
+							if (TutorialManager.instance.curState == TutorialManager.TutorialState.Playing)
 							if (TutorialManager.instance.shootEnable) {
 								Anim_Shoot ();
 								ThrowBall (InputTouchPosition.y, false);

@@ -1,0 +1,9 @@
+// The "GARVARO" scene, built in code.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void BuildGarvaro()
+	{
+	}
+}
