@@ -59,7 +59,7 @@ public static class Device
 	static bool Visible(GameObject g)
 	{
 		for (Transform t = g.transform; t != null; t = t.parent)
-			if (Panels.Contains(t.gameObject) && Math.Abs(t.position.x) > 1f) return false;
+			if (Panels.Contains(t.gameObject) && (Math.Abs(t.position.x) > 1f || Math.Abs(t.position.y) > 1f)) return false;
 		return g.activeInHierarchy;
 	}
 
@@ -87,7 +87,7 @@ public static class Device
 			case "click":
 				{
 					tk2dUIItem item = Item(rest);
-					if (item != null) item.SimulateClick();
+					if (item != null) Guard(item.SimulateClick);
 					else if (GUI.Shown.Contains(rest)) GUI.Click(rest);
 					else return "nothing to tap named " + rest;
 					Engine.Frame();
@@ -100,10 +100,10 @@ public static class Device
 					if (item == null) return "nothing to swipe named " + name;
 					float dx = float.Parse(w[w.Length - 1], CultureInfo.InvariantCulture);
 					Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-					item.SimulateDown();
+					Guard(item.SimulateDown);
 					Engine.Frame();
 					Input.mousePosition = Input.mousePosition + new Vector3(dx, 0, 0);
-					item.SimulateUp();
+					Guard(item.SimulateUp);
 					Engine.Frame();
 					return null;
 				}
@@ -124,6 +124,12 @@ public static class Device
 			case "": return null;
 			default: return "unknown command " + w[0];
 		}
+	}
+
+	// A handler that throws is logged and the game goes on, as in the engine.
+	static void Guard(Action tap)
+	{
+		try { tap(); } catch (Exception e) { Debug.LogError(e.ToString()); }
 	}
 
 	public static string Show()

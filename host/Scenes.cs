@@ -58,6 +58,17 @@ public static partial class Scenes
 		return p;
 	}
 
+	// An inspector field, private ([SerializeField]) ones too, set by name.
+	static void Set(object target, string field, object value)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(target, value); return; }
+		}
+		throw new ArgumentException("no field " + field + " on " + target.GetType().Name);
+	}
+
 	// The music object and the twelve effect channels that BGM_FT and SoundManager look up by name.
 	static GameObject Audio(GameObject parent = null)
 	{

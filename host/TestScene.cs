@@ -6,5 +6,6 @@ public static partial class Scenes
 	static void BuildTest()
 	{
 		Obj("TestScript").AddComponent<TestScript>();
+		Obj("NetworkChecker").AddComponent<NetworkChecker>();
 	}
 }

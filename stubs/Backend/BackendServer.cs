@@ -183,7 +183,7 @@ namespace Backend
 				json["id"] = Coupons.Count;
 				return json;
 			}
-			if (!get && path == "api/1.0/messages/send-template.json")
+			if (path == "api/1.0/messages/send-template.json")
 			{
 				JsonArray to = json["message"]["to"].AsArray();
 				foreach (JsonNode r in to)

@@ -53,6 +53,8 @@ namespace UnityEngine
 		// Clears every object, coroutine, queue and the clock, so a test starts as the program does.
 		public static void Reset()
 		{
+			// Objects of the run before count as destroyed, so static references the game keeps to them test as null.
+			foreach (GameObject g in all) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			all.Clear(); coroutines.Clear(); toDestroy.Clear(); loads.Clear();
 			lock (posted) posted.Clear();
 			lock (LogLines) LogLines.Clear();

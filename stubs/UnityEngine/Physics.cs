@@ -101,7 +101,8 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			List<Collider> cols = AllColliders();
-			foreach (Rigidbody r in cols.Select(c => c.attachedRigidbody).Where(r => r != null).Distinct())
+			// Bodies move whether or not their colliders are on, as in the engine.
+			foreach (Rigidbody r in Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).Where(r => !r.destroyed))
 			{
 				if (r.isKinematic) continue;
 				if (r.useGravity) r.velocity = r.velocity + gravity * dt;
