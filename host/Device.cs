@@ -137,7 +137,7 @@ public static class Device
 		StringBuilder s = new StringBuilder();
 		GameObject front = Panels.FirstOrDefault(p => p.activeInHierarchy && Math.Abs(p.transform.position.x) <= 1f && Math.Abs(p.transform.position.y) <= 1f);
 		s.AppendLine("scene: " + Engine.LoadedLevel + "   panel: " + (front == null ? "-" : front.name));
-		foreach (tk2dTextMesh t in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>().Where(t => t.enabled && Visible(t.gameObject) && !string.IsNullOrEmpty(t.text)))
+		foreach (tk2dTextMesh t in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>().Where(t => t.enabled && Visible(t.gameObject) && (t.GetComponent<MeshRenderer>() == null || t.GetComponent<MeshRenderer>().enabled) && !string.IsNullOrEmpty(t.text)))
 			s.AppendLine("text " + t.name + ": " + t.text.Replace("\n", " | "));
 		foreach (tk2dSprite t in UnityEngine.Object.FindObjectsOfType<tk2dSprite>().Where(t => t.enabled && Visible(t.gameObject) && !string.IsNullOrEmpty(t.CurrentSpriteName)))
 			s.AppendLine("sprite " + t.name + ": " + t.CurrentSpriteName);
