@@ -37,7 +37,7 @@ public class ResolutionChecker : MonoBehaviour {
 			m_storeFrontButton.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels = new Vector2(200,100);
 			m_Logo.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels = new Vector2(0,-200);
 
-            if (height_Width_diff <= 1.61)
+            if (height_Width_diff <= 1.61f)
             {
                 m_codeMessage.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels = new Vector2(0, 100);
                 m_codeBack.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels = new Vector2(-200, 100);
