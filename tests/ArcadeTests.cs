@@ -41,11 +41,17 @@ public class ArcadeTests
 		Play.Do("click Resume");
 		Assert.Contains("panel: HUD", Play.Screen());
 
-		// The round plays out its minute: rockets fall, and "Highest" follows the score past the best.
-		bool rockets = false;
-		Bot.Run(60, null, () => { rockets |= GameObject.Find("Missile") != null; return !Playing(); });
+		// The round plays out its minute: rockets fall, boards fade, and "Highest" follows the score past the best.
+		bool rockets = false, fades = false;
+		Board[] boards = Object.FindObjectsOfType<Board>();
+		Bot.Run(60, null, () =>
+		{
+			rockets |= GameObject.Find("Missile") != null;
+			fades |= boards.Any(b => b.boardType == Board.BoardType.Normal && !b.transform.Find("Rim").gameObject.activeSelf);
+			return !Playing();
+		});
 		s = Play.Screen();
-		Assert.True(rockets);
+		Assert.True(rockets && fades);
 		Assert.Contains("panel: HUD", s);
 		Assert.DoesNotContain("toast", s);
 		int score = Global_FT.PlayerScore;

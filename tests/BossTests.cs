@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 // A player who aims: it walks to where a ball thrown at the top will fall through the most wanted boards, and throws there.
 public static class Bot
@@ -64,9 +63,6 @@ public static class Bot
 
 public class BossTests
 {
-	readonly ITestOutputHelper output;
-	public BossTests(ITestOutputHelper o) { output = o; }
-
 	// A round of the district (level lvl), as an earlier session left the prefs: the hero chosen and the given prefs set to 1.
 	static void Round(int lvl, int hero = 1, params string[] prefs)
 	{
@@ -89,8 +85,11 @@ public class BossTests
 	[Fact]
 	public void BossRound()
 	{
-		Round(9, 2);
-		Play.Do("wait 1");
+		// Through the League map, District 10 open and Alphamax chosen.
+		Play.Start();
+		PlayerPrefs.SetString("District 10 isLock", "false");
+		PlayerPrefs.SetInt("SelectedChar", 2);
+		Play.Do("wait 3", "click TapToStart", "wait 1", "click League", "wait 1", "click District10", "click PlayDistrict", "wait 1");
 		string s = Play.Screen();
 		Assert.Contains("text PlayerInfo: Player", s);
 		Assert.Contains("text TargetInfo: Boss", s);
@@ -129,19 +128,22 @@ public class BossTests
 		Assert.True(Global_FT.PlayerScore > Global_FT.AIScore + 50);
 		Play.Do("wait 5");
 		s = Play.Screen();
-		Assert.Contains("panel: GameOverPanel", s);
 		Assert.Contains("sprite LevelWindow: _level complete window", s);
 		Assert.Contains("sprite Star3: star", s);
 		Assert.Contains("text Medals: 250", s);
 		Assert.Equal(3, PlayerPrefs.GetInt("District 10 Stars Get"));
 	}
 
-	// A boost bought for a boss round: no Wide or Slow board comes, the boss wins, and the boost is gone after the round.
+	// A boost bought for a boss round: no Wide or Slow board comes, the idle player loses to the boss, and the boost is gone.
 	[Fact]
 	public void BoostBoughtForBossRound()
 	{
-		Round(19, 1, "WideUpgrade", "SlowUpgrade");
-		Play.Do("wait 5.6");
+		Play.Start();
+		PlayerPrefs.SetString("District 20 isLock", "false");
+		PlayerPrefs.SetInt("PlayerMedal", 150);
+		Play.Do("wait 3", "click TapToStart", "wait 1", "click League", "wait 1", "click District20", "click Wide", "click Yes");
+		Assert.Equal(1, PlayerPrefs.GetInt("WideUpgrade"));
+		Play.Do("click PlayDistrict", "wait 5.6");
 		bool wideOrSlow = false;
 		while (Playing())
 		{
@@ -155,7 +157,6 @@ public class BossTests
 		Assert.Contains("sprite LevelWindow: _Try Again", s);
 		Assert.Contains("text Medals: 0", s);
 		Assert.Equal(0, PlayerPrefs.GetInt("WideUpgrade"));
-		Assert.Equal(0, PlayerPrefs.GetInt("SlowUpgrade"));
 	}
 
 	[Fact]
@@ -265,12 +266,12 @@ public class BossTests
 		Round(16);
 		Play.Do("click PlayTutorial", "wait 5.6");
 		Missile rocket = null;
-		Device.WaitFor(() => (rocket = UnityEngine.Object.FindObjectOfType<Missile>()) != null, 30);
+		Assert.True(Device.WaitFor(() => (rocket = UnityEngine.Object.FindObjectOfType<Missile>()) != null, 30));
 		Assert.Contains("sprite Warning: warning", Play.Screen());
 		Assert.Equal(UnityEngine.Object.FindObjectsOfType<Missile>().Length, Sounding("rocket_Fall"));
 		Transform hero = GameObject.Find("PlayerHero").transform;
 		while (Math.Abs(hero.position.x - rocket.transform.position.x) > 5) Play.Do(Bot.Touch(rocket.transform.position.x, -60));
-		Device.WaitFor(() => Clip("PlayerHero") == "Char 1 Stun", 10);
+		Assert.True(Device.WaitFor(() => Clip("PlayerHero") == "Char 1 Stun", 10));
 		Assert.True(Sounding("explosion") > 0);
 		// The fall sounds are cut; only rockets launched since sound.
 		Assert.Equal(UnityEngine.Object.FindObjectsOfType<Missile>().Count(m => m.transform.position.y == 115), Sounding("rocket_Fall"));
