@@ -27,13 +27,14 @@ public static partial class Scenes
 		GameObject prompt = Obj("LogInWindow", login);
 		Set(api, "LogInWindow", prompt);
 		Set(api, "LoginMessage", Text("LoginMessage", prompt).gameObject);
-		Button("Login", prompt, api.gameObject, "OnGARVAROLogin");
+		Button("Login", prompt, api.gameObject, "OnGARVAROLogin").gameObject.AddComponent<ButtonVELVIRIO>();
 		Set(api, "LoadingWindow", Text("LoadingWindow", login, "Loading...", false).gameObject);
 		GameObject error = Obj("ErrorWindow", login, null, false);
 		Set(api, "ErrorWindow", error);
 		Set(api, "ErrorMessage", Text("ErrorMessage", error).gameObject);
 		GameObject refresh = Button("RefreshButton", error, api.gameObject, "OnClickRefreshButton").gameObject;
 		Set(api, "RefreshButton", refresh);
+		refresh.AddComponent<ButtonVELVIRIO>();
 		GameObject back = Anchored(Button("BackButton", login, api.gameObject, "OnClickBackButton").gameObject);
 		api.fbpopupblocker = Obj("PopupBlocker", login);
 		EnableYesButton yes = error.AddComponent<EnableYesButton>();
@@ -70,6 +71,7 @@ public static partial class Scenes
 		Set(Sprite("CoinIcon", list).gameObject.AddComponent<ImageText>(), "Text", coins.gameObject);
 		GameObject redeem = Anchored(Button("Redeem", list).gameObject);
 		store.btnRedeem = redeem.GetComponent<tk2dUIItem>();
+		redeem.AddComponent<ButtonVELVIRIO>();
 		store.redeemButton = redeem.AddComponent<RedeemButton>();
 		GameObject redeemError = Text("RedeemError", redeemWindow, "Something went wrong. Please try again.", false).gameObject;
 		Set(store.redeemButton, "m_ErrorWindow", redeemError);

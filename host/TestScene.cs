@@ -7,5 +7,8 @@ public static partial class Scenes
 	{
 		Obj("TestScript").AddComponent<TestScript>();
 		Obj("NetworkChecker").AddComponent<NetworkChecker>();
+		Obj("Line").AddComponent<DrawLine>();
+		// The effect channels the plug-in's button sounds (ButtonVELVIRIO) play on.
+		for (int i = 1; i <= 12; i++) Obj("SoundSource" + i).AddComponent<AudioSource>();
 	}
 }

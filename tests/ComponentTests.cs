@@ -149,4 +149,17 @@ public class ComponentTests
 		Assert.False(Rewards("CodeWindow").gameObject.activeSelf);
 		Assert.False(Rewards("CodeWindow/CodeBack").GetComponent<BoxCollider>().enabled);
 	}
+
+	// The line starts at (0, 1) and its end moves right every frame.
+	[Fact]
+	public void DrawLineMovesItsEndEveryFrame()
+	{
+		Play.Start("Test");
+		Play.Do("wait 0.1");
+		LineRenderer line = Play.Find<LineRenderer>("Line");
+		Assert.Equal(new Vector3(0, 1, 0), line.positions[0]);
+		float end = line.positions[1].x;
+		Play.Do("wait 0.05");
+		Assert.True(line.positions[1].x > end);
+	}
 }
