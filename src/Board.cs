@@ -202,11 +202,13 @@ public class Board : MonoBehaviour
     /// </summary>
     void isEventBoard()
     {
+        bool scored = !Rim.activeInHierarchy;
         if (!Rim.activeInHierarchy)
             Rim.SetActive(true);
 
         if (boardType != BoardType.Normal) // For Physical Boards
         {
+            if (scored) boardType = BoardType.Normal; // scoring already freed its slot
             SetToNormalBoard();
 
             board_Sprt.color = normalColor;

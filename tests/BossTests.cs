@@ -169,6 +169,9 @@ public class BossTests
 		bool pulsed = false, wide = false, wideOver = false, slow = false, super = false, superOver = false;
 		Bot.Run(125, b => b.boardType != Board.BoardType.Normal, () =>
 		{
+			// The caps: a scored power-up board frees its slot once, so the counts never go below zero.
+			Assert.True(Global_FT.BoardCount_Wide >= 0 && Global_FT.BoardCount_Slow >= 0 && Global_FT.BoardCount_Super >= 0);
+			Assert.True(boards.Count(b => b.boardType == Board.BoardType.Super) <= 1);
 			pulsed |= boards.Any(b => b.boardType == Board.BoardType.Wide && b.GetComponent<tk2dSprite>().color != Color.white);
 			if (Global_FT.bWideState && !wide)
 			{
