@@ -162,4 +162,29 @@ public class ComponentTests
 		Play.Do("wait 0.05");
 		Assert.True(line.positions[1].x > end);
 	}
+
+	// The splash logo fades in from clear while the splash shows; the tap-to-move sign pulses to its second red and back.
+	[Fact]
+	public void SplashFadesInAndTheTapSignPulsesBackAndForth()
+	{
+		Play.Start();
+		tk2dSprite logo = Play.Find<tk2dSprite>("Logo");
+		Play.Do("wait 0.2");
+		float alpha = logo.color.a;
+		Assert.InRange(alpha, 0.01f, 0.99f);
+		Play.Do("wait 0.2");
+		Assert.True(logo.color.a > alpha);
+
+		Play.Start("_TutorialGame");
+		Play.Do("wait 5.3");
+		tk2dSprite sign = Play.Find<tk2dSprite>("TapToMove");
+		bool top = false, back = false;
+		for (int i = 0; i < 180; i++)
+		{
+			Engine.Frame();
+			top |= sign.color == new Color(1, 0, 0, 0.3137255f);
+			back |= top && sign.color.a < 0.1f;
+		}
+		Assert.True(top && back);
+	}
 }
