@@ -138,7 +138,7 @@ public static class Device
 		GameObject front = Panels.FirstOrDefault(p => p.activeInHierarchy && Math.Abs(p.transform.position.x) <= 1f && Math.Abs(p.transform.position.y) <= 1f);
 		s.AppendLine("scene: " + Engine.LoadedLevel + "   panel: " + (front == null ? "-" : front.name));
 		foreach (tk2dTextMesh t in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>().Where(t => t.enabled && Visible(t.gameObject) && (t.GetComponent<MeshRenderer>() == null || t.GetComponent<MeshRenderer>().enabled) && !string.IsNullOrEmpty(t.text)))
-			s.AppendLine("text " + t.name + ": " + t.text.Replace("\n", " | "));
+			s.AppendLine("text " + t.name + ": " + t.text.Replace("\n", " | ") + (t.color == Color.white ? "" : "  " + t.color));
 		foreach (tk2dSprite t in UnityEngine.Object.FindObjectsOfType<tk2dSprite>().Where(t => t.enabled && Visible(t.gameObject) && !string.IsNullOrEmpty(t.CurrentSpriteName)))
 			s.AppendLine("sprite " + t.name + ": " + t.CurrentSpriteName);
 		s.AppendLine("buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<tk2dUIItem>().Where(i => Item(i.name) == i).Select(i => i.name).Concat(GUI.Shown).Distinct()));

@@ -38,6 +38,7 @@ public class ArcadeTests
 		float left = Global_FT.time_game;
 		Play.Do("wait 1");
 		Assert.Equal(left, Global_FT.time_game);
+		Assert.Equal(left / 60, Play.Find<tk2dClippedSprite>("TimeBar").ClipRect.width, 4);	// ArcadeInstace's limit
 		Play.Do("click Resume");
 		Assert.Contains("panel: HUD", Play.Screen());
 

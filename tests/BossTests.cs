@@ -134,6 +134,28 @@ public class BossTests
 		Assert.Equal(3, PlayerPrefs.GetInt("District 10 Stars Get"));
 	}
 
+	// Districts 20, 30 and 40: the boss is hero 3, 4 or 5; a win by a lead of no more than starReq[0] (50) gets two
+	// stars (half the medals) when over starReq[1], else one (a quarter). The lead is set just before the time runs out.
+	[Theory]
+	[InlineData(19, 3, 40, 2, 250)]
+	[InlineData(29, 4, 20, 1, 187)]
+	[InlineData(39, 5, 30, 2, 500)]
+	public void BossDistricts_StarsByTheLead(int lvl, int boss, int lead, int stars, int medals)
+	{
+		Round(lvl);
+		Play.Do("wait 5.6");
+		Assert.StartsWith("Char " + boss + " ", Clip("Boss"));
+		Global_FT.PlayerScore = Global_FT.AIScore + lead;
+		Global_FT.time_game = 0.2f;
+		Play.Do("wait 7");
+		string s = Play.Screen();
+		Assert.Contains("sprite LevelWindow: _level complete window", s);
+		Assert.Equal(stars == 2, s.Contains("sprite Star2: star"));
+		Assert.DoesNotContain("sprite Star3", s);
+		Assert.Contains("text Medals: " + medals, s);
+		Assert.Equal(stars, PlayerPrefs.GetInt("District " + (lvl + 1) + " Stars Get"));
+	}
+
 	// A boost bought for a boss round: no Wide or Slow board comes, the idle player loses to the boss, and the boost is gone.
 	[Fact]
 	public void BoostBoughtForBossRound()
@@ -331,5 +353,93 @@ public class BossTests
 		Play.Do("wait 4.6");
 		Assert.True(Playing());
 		Assert.Equal(120f, Global_FT.time_game, 0);
+	}
+
+	// The boss throws at most every 1.5 s, every 1.35 s in its super (held on here): the shortest gap between its throws.
+	[Theory]
+	[InlineData(false, 90, 100)]
+	[InlineData(true, 81, 88)]
+	public void BossSuper_FiresFaster(bool super, int least, int most)
+	{
+		Round(9);
+		Play.Do("wait 5.6");
+		int last = -1000, balls = 0, gap = 1000;
+		for (int f = 0; f < 60 * 40; f++)
+		{
+			if (super) Global_FT.time_superBoss = 5;
+			Global_FT.bSuperStateBoss = super;
+			Play.Do("wait 0.0167");
+			int n = GameObject.FindGameObjectsWithTag("BossBall").Length;
+			if (n > balls) { gap = Math.Min(gap, f - last); last = f; }
+			balls = n;
+		}
+		Assert.InRange(gap, least, most);
+	}
+
+	// When a third power-up starts, the one of the other two with less time left ends.
+	[Theory]
+	[InlineData(Board.BoardType.Wide, 0, 30, 40, "slow")]
+	[InlineData(Board.BoardType.Slow, 30, 0, 40, "wide")]
+	[InlineData(Board.BoardType.Super, 40, 30, 0, "slow")]
+	public void ThirdPowerUp_EndsTheOneWithLessTimeLeft(Board.BoardType third, float wide, float slow, float super, string ends)
+	{
+		Round(8);
+		Play.Do("wait 5.6");
+		Board board = Boards().First(b => b.transform.parent.name.EndsWith("Bot"));
+		board.boardType = third;
+		Global_FT.bWideState = wide > 0; Global_FT.time_wide = wide;
+		Global_FT.bSlowState = slow > 0; Global_FT.time_slow = slow;
+		Global_FT.bSuperState = super > 0; Global_FT.time_super = super;
+		Bot.Run(40, b => b == board, () => Global_FT.bWideState && Global_FT.bSlowState && Global_FT.bSuperState);
+		Play.Do("wait 0.1");
+		Assert.Equal(new[] { ends != "wide", ends != "slow", ends != "super" }, new[] { Global_FT.bWideState, Global_FT.bSlowState, Global_FT.bSuperState });
+	}
+
+	// The Slinger's six shots spread to one side, mirrored once it has turned (walking right, then left).
+	[Fact]
+	public void SlingerSuper_MirroredByFacing()
+	{
+		Round(8, 4);
+		Play.Do("wait 5.6");
+		foreach (int side in new[] { 1, -1 })
+		{
+			Global_FT.bSuperState = true;
+			Global_FT.time_super = 5;
+			float x = GameObject.Find("PlayerHero").transform.position.x;
+			Play.Do(Bot.Touch(x + side * 30, -60), Bot.Touch(x + side * 30, -60), Bot.Touch(x, 45), "wait 0.25");
+			Rigidbody[] balls = GameObject.FindGameObjectsWithTag("Ball").Select(b => b.GetComponent<Rigidbody>()).ToArray();
+			Assert.Equal(6, balls.Length);
+			Assert.Equal(-45 * side, balls.Sum(b => b.velocity.x), 1);
+			Device.WaitFor(() => Balls() == 0, 3);
+		}
+	}
+
+	// District 30: a rocket falling by the boss stuns it too.
+	[Fact]
+	public void Rockets_StunTheBoss()
+	{
+		Round(29);
+		Play.Do("wait 5.6");
+		Assert.True(Device.WaitFor(() => Clip("Boss") == "Char 4 Stun", 90));
+	}
+
+	// A hero in its super is not stunned by a rocket.
+	[Fact]
+	public void Rockets_SpareAHeroInItsSuper()
+	{
+		Round(16);
+		Play.Do("click PlayTutorial", "wait 5.6");
+		Global_FT.bSuperState = true;
+		Global_FT.time_super = 60;
+		Missile rocket = null;
+		Assert.True(Device.WaitFor(() => (rocket = UnityEngine.Object.FindObjectOfType<Missile>()) != null, 30));
+		Transform hero = GameObject.Find("PlayerHero").transform;
+		while (Math.Abs(hero.position.x - rocket.transform.position.x) > 5) Play.Do(Bot.Touch(rocket.transform.position.x, -60));
+		Assert.True(Device.WaitFor(() => Sounding("explosion") > 0, 10));
+		Play.Do("wait 0.5");
+		Assert.NotEqual("Char 1 Stun", Clip("PlayerHero"));
+		float x = hero.position.x;
+		Play.Do(Bot.Touch(x + 40, -60));
+		Assert.NotEqual(x, hero.position.x);
 	}
 }

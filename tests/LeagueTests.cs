@@ -35,6 +35,7 @@ public class LeagueTests
 
 	static float X(string path) { return GameObject.Find(path).transform.position.x; }
 	static int Balls() { return GameObject.FindGameObjectsWithTag("Ball").Length; }
+	static bool Banner() { return ((GoogleMobileAds.Api.BannerView)typeof(AdMob).GetField("bannerView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(AdMob.Instance)).Shown; }
 
 	[Fact]
 	public void LeagueMap_OpensUnlockedDistrictsAndPlaysTheChosenOne()
@@ -89,6 +90,22 @@ public class LeagueTests
 		Assert.InRange(X("PlayerHero"), 10, 20);
 	}
 
+	// A ball through all three lines: "3 hits" and 250 more when it lands.
+	[Fact]
+	public void ThreeGoalsByOneBall_GiveTheCombo()
+	{
+		Enter(6);
+		int before = 0;
+		global::Bot.Run(110, null, () =>
+		{
+			if (Play.Find<tk2dSprite>("ComboHits").CurrentSpriteName == "3 hits") return true;
+			before = Global_FT.PlayerScore;
+			return false;
+		});
+		Assert.Equal(before + 250, Global_FT.PlayerScore);
+		Assert.Contains("text PlayerScore: " + (before + 250), Play.Screen());
+	}
+
 	[Fact]
 	public void MistakenTouches_AboveTheLinesOrInsideTheShotRate_ThrowNothing()
 	{
@@ -130,6 +147,7 @@ public class LeagueTests
 		Assert.Contains("sprite Star3: star", s);
 		Assert.Contains("text Medals: " + medals, s);
 		Assert.Contains("sprite Ribbon: best score", s);
+		Assert.True(Banner());
 		Assert.Equal(rewards, s.Contains("text GARVAROPoints: You earned 50 Play Points"));
 		int score = PlayerPrefs.GetInt("L1BestScore");
 		Assert.Contains("text Score: " + score, s);
@@ -145,12 +163,31 @@ public class LeagueTests
 		Assert.Contains("text DistrictName: District 3", s);
 	}
 
+	// A later win (District 2: more than 30 s left gives three stars, more than 12 two): two stars pay half, one a quarter.
+	[Theory]
+	[InlineData(84, 2, 25)]
+	[InlineData(96, 1, 12)]
+	public void WinningLate_PaysFewerStars(int idle, int stars, int medals)
+	{
+		Enter(2, "wait " + (5.6 + idle));
+		Play.Do(Win);
+		Play.Do("wait 8");
+		string s = Play.Screen();
+		Assert.Contains("sprite LevelWindow: _level complete window", s);
+		Assert.Equal(stars == 2, s.Contains("sprite Star2: star"));
+		Assert.DoesNotContain("sprite Star3", s);
+		Assert.Contains("text Medals: " + medals, s);
+		Assert.Equal(medals, PlayerPrefs.GetInt("PlayerMedal"));
+		Assert.Equal(stars, PlayerPrefs.GetInt("District 2 Stars Get"));
+	}
+
 	[Fact]
 	public void PauseFreezesTheRound_AndResumeMuteRetryAndMapWork()
 	{
 		Enter(2);
 		Play.Do(Top, "wait 0.5", "click Pause");
 		Assert.Contains("panel: PausePanel", Play.Screen());
+		Assert.True(Banner());
 		float board = X("Board_Line Top/Board"), ball = GameObject.FindWithTag("Ball").transform.position.y;
 		Play.Do("wait 1");
 		Assert.Equal(board, X("Board_Line Top/Board"));
@@ -158,6 +195,7 @@ public class LeagueTests
 		Assert.True(Play.Find<tk2dSpriteAnimator>("PlayerHero/Char/Sprite").Paused);
 		Play.Do("key Escape", "wait 0.1");
 		Assert.Contains("panel: HUD", Play.Screen());
+		Assert.False(Banner());
 		Assert.NotEqual(board, X("Board_Line Top/Board"));
 		Play.Do("key Escape");
 		Assert.Contains("panel: PausePanel", Play.Screen());

@@ -117,7 +117,7 @@ public class MenuTests
 	public void SwipesOnTheSwitchesTurnMusicAndEffectsOffAndOn()
 	{
 		ToMenu();
-		Play.Do("click Options", "swipe MusicSwitch -10");
+		Play.Do("click Options", "swipe MusicSwitch -10", "swipe MusicSwitch 30");
 		Assert.Equal(0, PlayerPrefs.GetInt("musicState"));
 		Play.Do("swipe MusicSwitch -30", "swipe SfxSwitch -30", "wait 0.2");
 		Assert.Equal(1, PlayerPrefs.GetInt("musicState"));

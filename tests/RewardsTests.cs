@@ -118,6 +118,22 @@ public class RewardsTests
 		Assert.Contains("You are not logged into Facebook.", Play.Screen());
 	}
 
+	// A round won after the rewards login (District 2, worth 50 medals) adds them as play points at its game over.
+	[Fact]
+	public void AWonRoundAddsItsMedalsAsPlayPoints()
+	{
+		Open();
+		LogIn(10);
+		PlayerPrefs.SetInt("SelectedLvl", 1);
+		PlayerPrefs.SetInt("TutorialDone", 1);
+		Prefs.Load("_Game");
+		Play.Do("wait 7.05", "touch 640 540", "wait 3.4", "touch 640 360", "wait 2.6", "touch 640 540", "wait 3.4",
+			"touch 640 360", "wait 2.6", "touch 640 540", "wait 8");
+		Assert.Contains("text GARVAROPoints: You earned 50 Play Points", Play.Screen());
+		Assert.True(Until(() => Server.Users[Id].Points == 60));
+		Assert.Equal(60, PlayerPrefs.GetInt("GARVARO_Coins"));
+	}
+
 	[Fact]
 	public void TestScreenOpensTheRewardsAndAddsAHundredPlayPoints()
 	{
@@ -138,8 +154,15 @@ public class RewardsTests
 	{
 		Open(null, "_Main");
 		if (known) Server.Players[Id] = new JsonObject { ["fb_id"] = Id, ["fname"] = "Old" };
-		Play.Do("wait 3.1", "click TapToStart", "click Options", "click FacebookLogin");
-		Assert.True(Until(() => Play.Logged(known ? "Player Found" : "User Created")));
+		Environment.SetEnvironmentVariable("FB_EMAIL", known ? "" : null);	// a profile with no email: the field is dropped
+		try
+		{
+			Play.Do("wait 3.1", "click TapToStart", "click Options", "click FacebookLogin");
+			Assert.True(Until(() => Play.Logged(known ? "Player Found" : "User Created")));
+		}
+		finally { Environment.SetEnvironmentVariable("FB_EMAIL", null); }
+		Assert.Equal(!known, FacebookManager.Instance.userProfile.ContainsKey("email"));
+		Assert.Equal("Juan", FacebookManager.Instance.userProfile["first_name"]);
 		Assert.Contains("text FacebookLoggedIn: Logged in with Facebook", Play.Screen());
 		Assert.Equal(known ? "Old" : "Juan", (string)Server.Players[Id]["fname"]);
 		if (!known) Assert.Equal("juan@example.com", (string)Server.Players[Id]["email"]);

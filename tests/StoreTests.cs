@@ -26,6 +26,7 @@ public class StoreTests
 		Play.Do("click Right", "click Right", "wait 0.4");
 		string s = Play.Screen();
 		Assert.Contains("text HeroName: Alpha Max", s);
+		Assert.Contains("text HeroDescription:    Alphamax was", s);
 		Assert.Contains("text HeroPrice: 1,980", s);
 		Assert.Contains("Buy", s);
 		Assert.Equal(0f, X("Alphamax"), 2);
@@ -36,6 +37,8 @@ public class StoreTests
 		Assert.Contains("text HeroName: Kid Latte", s);
 		Assert.Contains("text HeroPrice: 2,980", s);
 		Play.Do("click Back", "click Store");
+		Assert.Contains("text HeroName: Wildshot", Play.Screen());
+		Play.Do("click Left", "wait 0.9", "click Right", "wait 0.9");
 		Assert.Contains("text HeroName: Wildshot", Play.Screen());
 	}
 
@@ -89,13 +92,16 @@ public class StoreTests
 	public void TooFewMedalsOpenTheNoticeAndNoUnhooksThePurchase()
 	{
 		ToStore();
-		Play.Do("click Right", "wait 0.9", "click Buy", "click Yes");
+		Play.Do("click Right", "wait 0.9", "click Buy", "click Yes", "key Escape");
+		// Escape is ignored while the notice is open: the store stays behind it.
+		Assert.Contains("text HeroName: Alpha Max", Play.Screen());
 		Assert.Contains("panel: NotEnoughMedals", Play.Screen());
 		Play.Do("click Ok");
 		Assert.Contains("panel: PurchasePanel", Play.Screen());
 		Play.Do("click No", "click GetMedals", "click Pocket", "click Yes");
 		Assert.Contains("panel: GetMedalPanel", Play.Screen());
 		Assert.Equal(0, PlayerPrefs.GetInt("isAlphaLock"));
+		Assert.Equal(0, PlayerPrefs.GetInt("PlayerMedal"));
 	}
 
 	[Fact]

@@ -34,7 +34,7 @@ public static class FB
 	static string Setting(string name, string fallback)
 	{
 		string value = Environment.GetEnvironmentVariable(name);
-		return string.IsNullOrEmpty(value) ? fallback : value;
+		return value == null ? fallback : value;
 	}
 
 	public static void Init(InitDelegate onInit, HideUnityDelegate onHideUnity)
