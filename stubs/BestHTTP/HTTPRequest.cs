@@ -56,6 +56,7 @@ namespace BestHTTP
 				Uri s = new Uri(server);
 				uri = new UriBuilder(uri) { Scheme = s.Scheme, Host = s.Host, Port = s.Port }.Uri;
 			}
+			UnityEngine.Engine.BeginWork();
 			Run(uri);
 			return this;
 		}
@@ -92,6 +93,7 @@ namespace BestHTTP
 				if (callback != null)
 					callback(this, response);
 			});
+			UnityEngine.Engine.EndWork();
 		}
 
 		public object Current { get { return null; } }

@@ -50,6 +50,12 @@ namespace UnityEngine
 
 		public static void Post(Action a) { lock (posted) posted.Enqueue(a); }
 
+		// Work off the main thread (a request to the stand-in server on this machine): a frame waits for it, a few seconds
+		// at most, so its answer is handed on in the next frame however busy the machine is.
+		static int working;
+		public static void BeginWork() { System.Threading.Interlocked.Increment(ref working); }
+		public static void EndWork() { System.Threading.Interlocked.Decrement(ref working); }
+
 		// Clears every object, coroutine, queue and the clock, so a test starts as the program does.
 		public static void Reset()
 		{
@@ -329,6 +335,7 @@ namespace UnityEngine
 		// One frame at a fixed step, in the engine's order.
 		public static void Frame()
 		{
+			System.Threading.SpinWait.SpinUntil(() => working <= 0, 5000);
 			List<Action> work;
 			lock (posted) { work = posted.ToList(); posted.Clear(); }
 			foreach (Action a in work)
