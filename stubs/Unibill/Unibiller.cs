@@ -32,7 +32,7 @@ public static class Unibiller
 	public static void Initialise()
 	{
 		List<PurchasableItem> items = new List<PurchasableItem>();
-		TextAsset inventory = Resources.Load("unibillInventory.json") as TextAsset ?? Resources.Load("unibillInventory") as TextAsset;
+		TextAsset inventory = Resources.Load("unibillInventory.json") as TextAsset;
 		if (inventory != null)
 			using (JsonDocument doc = JsonDocument.Parse(inventory.text))
 				foreach (JsonElement e in doc.RootElement.GetProperty("items").EnumerateArray())

@@ -11,12 +11,10 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal IEnumerator root;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitFor;
 		internal float resumeAt;
 		internal bool done;
-		internal string methodName;
 	}
 
 	public class YieldInstruction { }
@@ -75,7 +73,6 @@ namespace UnityEngine
 
 		internal static void Register(GameObject g) { all.Add(g); }
 		internal static List<GameObject> Live() { return all.Where(g => !g.destroyed && g.InScene).ToList(); }
-		public static IEnumerable<GameObject> Objects { get { return Live(); } }
 
 		internal static Dictionary<string, MethodInfo> Methods(Type t)
 		{
@@ -265,16 +262,12 @@ namespace UnityEngine
 
 		public static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner, root = routine };
+			Coroutine co = new Coroutine { owner = owner };
 			co.stack.Push(routine);
 			if (!owner.gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because " + owner.name + " is inactive"); co.done = true; return co; }
 			coroutines.Add(co);
 			Advance(co);
 			return co;
-		}
-		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
-		{
-			foreach (Coroutine c in coroutines.Where(c => c.owner == owner && which(c)).ToList()) { c.done = true; coroutines.Remove(c); }
 		}
 		static void Advance(Coroutine co)
 		{

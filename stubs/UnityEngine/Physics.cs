@@ -17,7 +17,6 @@ namespace UnityEngine
 		public void AddForce(Vector3 f, ForceMode mode)
 		{
 			if (mode == ForceMode.Impulse) velocity = velocity + f / mass;
-			else if (mode == ForceMode.VelocityChange) velocity = velocity + f;
 			else velocity = velocity + f / mass * Time.fixedDeltaTime;
 		}
 	}
@@ -57,8 +56,6 @@ namespace UnityEngine
 		public Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity;
 	}
 
 	public static class Physics
@@ -128,12 +125,11 @@ namespace UnityEngine
 					else if (now)
 					{
 						Bounce(ra, b); Bounce(rb, a);
-						Engine.Send(a.gameObject, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = Velocity(ra) - Velocity(rb) });
-						Engine.Send(b.gameObject, "OnCollisionEnter", new Collision { collider = a, relativeVelocity = Velocity(rb) - Velocity(ra) });
+						Engine.Send(a.gameObject, "OnCollisionEnter", new Collision { collider = b });
+						Engine.Send(b.gameObject, "OnCollisionEnter", new Collision { collider = a });
 					}
 				}
 		}
-		static Vector3 Velocity(Rigidbody r) { return r == null ? Vector3.zero : r.velocity; }
 		// A moving body that hits something solid loses the speed toward it, kept only by its collider's bounciness.
 		static void Bounce(Rigidbody r, Collider other)
 		{

@@ -13,18 +13,15 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float fixedDeltaTime = Engine.FrameStep;
-		public static int frameCount { get { return Engine.FrameCount; } }
 		internal static void Advance(float step)
 		{
-			unscaledDeltaTime = step;
 			realtimeSinceStartup += step;
 			deltaTime = step * timeScale;
 			time += deltaTime;
 		}
-		internal static void Reset() { timeScale = 1f; deltaTime = time = unscaledDeltaTime = realtimeSinceStartup = 0; }
+		internal static void Reset() { timeScale = 1f; deltaTime = time = realtimeSinceStartup = 0; }
 	}
 
 	public enum KeyCode { None, Space, Escape, Menu, Return, LeftArrow, RightArrow, UpArrow, DownArrow, Mouse0 }
@@ -42,7 +39,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly List<Touch> touches = new List<Touch>();
-		static bool mouseDown, mouseHeld;
+		static bool mouseDown;
 		public static Vector3 mousePosition;
 
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
@@ -52,14 +49,11 @@ namespace UnityEngine
 			mousePosition = new Vector3(x, y, 0);
 			touches.Add(new Touch { position = new Vector2(x, y), phase = TouchPhase.Began });
 		}
-		public static void ClickMouse(float x, float y) { mousePosition = new Vector3(x, y, 0); mouseDown = mouseHeld = true; }
-		internal static void EndFrame() { keysDown.Clear(); touches.Clear(); mouseDown = mouseHeld = false; }
-		public static void ResetAxes() { axes.Clear(); }
+		public static void ClickMouse(float x, float y) { mousePosition = new Vector3(x, y, 0); mouseDown = true; }
+		internal static void EndFrame() { keysDown.Clear(); touches.Clear(); mouseDown = false; }
 
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int i) { return touches[i]; }
@@ -109,7 +103,6 @@ namespace UnityEngine
 		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static readonly List<string> OpenedURLs = new List<string>();
-		public static string loadedLevelName { get { return Engine.LoadedLevel; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name, false); }
 		public static void LoadLevelAdditive(string name) { Engine.LoadLevel(name, true); }
 		public static void Quit() { Engine.QuitRequested = true; Engine.Log("Application.Quit"); }
@@ -136,17 +129,11 @@ namespace UnityEngine
 		}
 		static void Put(string key, string value) { values[key] = value; dirty = true; }
 		public static void SetInt(string key, int value) { Put(key, "i" + value); }
-		public static void SetFloat(string key, float value) { Put(key, "f" + value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Put(key, "s" + value); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int def) { string v; return values.TryGetValue(key, out v) && v[0] == 'i' ? int.Parse(v.Substring(1)) : def; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float def) { string v; return values.TryGetValue(key, out v) && v[0] == 'f' ? float.Parse(v.Substring(1), System.Globalization.CultureInfo.InvariantCulture) : def; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string def) { string v; return values.TryGetValue(key, out v) && v[0] == 's' ? v.Substring(1) : def; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { dirty |= values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); dirty = true; }
 		public static void Save() { Flush(); }
 	}
 
@@ -183,11 +170,10 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop, mute, playOnAwake;
+		public bool loop, mute;
 		float endsAt = -1;
 		public bool isPlaying { get { return endsAt >= 0 && (loop || Time.realtimeSinceStartup < endsAt); } }
 		public void Play() { endsAt = clip == null ? -1 : Time.realtimeSinceStartup + Math.Max(clip.length, Engine.FrameStep); }
-		public void PlayOneShot(AudioClip c) { clip = c; Play(); }
 		public void Stop() { endsAt = -1; }
 		public void Pause() { endsAt = -1; }
 	}
