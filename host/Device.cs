@@ -12,7 +12,8 @@ public static class Device
 	// Panels registered by the scenes; the one at the origin is the one in front.
 	public static readonly List<GameObject> Panels = new List<GameObject>();
 
-	// Settings: GAME_PLATFORM=editor, GAME_SCREEN=WxH, GAME_NETWORK=none, GAME_SEED=n; prefsFile null keeps prefs in memory.
+	// Settings: GAME_PLATFORM=editor, GAME_SCREEN=WxH, GAME_NETWORK=none, GAME_SEED=n; prefsFile null keeps prefs in memory,
+	// and the stand-in server's records too, which are otherwise kept in backend.json beside the prefs file.
 	public static void Boot(string scene, string prefsFile)
 	{
 		Engine.Reset();
@@ -32,6 +33,7 @@ public static class Device
 			Server = Backend.BackendServer.Start();
 			Environment.SetEnvironmentVariable("GAME_HTTP_SERVER", Server.BaseUrl);
 		}
+		Server.UseFile(prefsFile == null ? null : System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(prefsFile)), "backend.json"));
 		Scenes.Register();
 		Engine.LoadNow(scene, false);
 	}

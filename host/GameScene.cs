@@ -148,6 +148,7 @@ public static partial class Scenes
 		option.enabled = false;
 		Set(option, "FBbutton", Button("FBButton", fbm, null, null, false));
 		Set(option, "FBDisabled", Obj("FBDisabled", fbm, null, false));
+		Obj("APISystem").AddComponent<APISystem>();
 		Obj("NetworkChecker").AddComponent<NetworkChecker>();
 		Obj("AdMob").AddComponent<AdMob>();
 		Obj("ChartBoostAds").AddComponent<ChartBoostAds>();

@@ -182,7 +182,7 @@ public class GameManager_FT : MonoBehaviour {
 			{
 				TutorialWindow.SetActive(true);
 				gameMode = GameMode.Tutorial;
-				gameState = GameState.Pause;
+				gameState = GameState.PreGameMessage;
 				PlayTutorialBtn.OnClick += LoadTutorial;
 				SkipTutorialBtn.OnClick += SkipTutorial;
 				_tint.SetActive(true);
@@ -330,14 +330,14 @@ public class GameManager_FT : MonoBehaviour {
 
 			// This triggers once the clock is near zero, but not in arcade mode. bHasOffer is
 			// cleared inside ShowOfferTimePanel, so the panel appears at most once per round. When
-			// no advert is available the flag stays set, so the toast repeats every frame until
-			// time runs out.
+			// no advert is available the offer is given up too, after one toast.
 			if (Global_FT.time_game <= 1f && bHasOffer && gameMode != GameMode.Arcade)
 			{
 				if (UnityAdsHandler.Instance.IsAdvertAvailable()) {
 					ShowOfferTimePanel();
 				} else {
 					UnityAndroidExtras.instance.makeToast("Cannot Fetch Video", 5);
+					bHasOffer = false;
 				}
 
 			}
@@ -773,6 +773,7 @@ public class GameManager_FT : MonoBehaviour {
 			else
 			{
 				MedalsCollected.text = "0";
+				medalGet = 0;
 				fbShare.gameObject.SetActive(false);
 				fbShareDisabled.SetActive(true);
 				nxtLvl.transform.parent.transform.localPosition = new Vector3(0, 250, 0);

@@ -80,6 +80,7 @@ public class Tutorial : MonoBehaviour {
 	{
 		pageNum = 0;
 		txt_pagenum.text = (pageNum+1) + " - 7";
+		txt_tutorialInfo.text= TutorialMsg[pageNum];
 		iTween.MoveTo(TutorialPages.gameObject, iTween.Hash("x",  pageNum * -8.15,
 		                                                    "y" , 0.37f, 
 		                                                    "z",  1,

@@ -286,7 +286,9 @@ public class TutorialManager : MonoBehaviour
             yield return new WaitForSeconds(5);
         }
 
-        // If paused during the waits, the chain stops here and no further ChngState is started.
+        // A pause during the waits above is waited out before the chain goes on.
+        while (isPaused)
+            yield return new WaitForFixedUpdate();
         if (!isPaused)
         {
             TutorialPanel.SetActive(false);

@@ -243,7 +243,7 @@ public class LeagueTests
 			Round(1);
 			Play.Do("wait 119.3");
 			if (!noVideo) Play.Do("click Refuse");
-			Assert.Equal(noVideo, UnityAndroidExtras.Toasts.Contains("Cannot Fetch Video"));
+			Assert.Equal(noVideo ? 1 : 0, UnityAndroidExtras.Toasts.Count(t => t == "Cannot Fetch Video"));
 			Play.Do("wait 7");
 			Assert.Contains("sprite LevelWindow: _Try Again", Play.Screen());
 			Assert.Equal(0, PlayerPrefs.GetInt("PlayerMedal"));
@@ -263,6 +263,7 @@ public class LeagueTests
 		Assert.Contains("sprite ShareDisabled: share disabled", Play.Screen());
 		Assert.StartsWith("nothing to tap", Device.Command("click Share"));
 		Assert.Single(FB.Posts);
+		Assert.True(Device.WaitFor(() => Play.Logged("Player Found") || Play.Logged("User Created"), 5));
 	}
 
 	[Fact]
@@ -281,7 +282,9 @@ public class LeagueTests
 	public void District1_AsksForTheTutorialFirst(bool playIt)
 	{
 		Enter(1, "wait 0.5", false);
+		Play.Do("wait 4", "key Escape", "wait 5");	// the back key leaves the prompt alone: no round starts and is lost
 		Assert.Contains("panel: TutorialWindow", Play.Screen());
+		Assert.DoesNotContain("_Try Again", Play.Screen());
 		Play.Do(playIt ? "click PlayTutorial" : "click SkipTutorial", "wait 2.1");
 		string s = Play.Screen();
 		Assert.Contains(playIt ? "scene: _TutorialGame" : "sprite CountDown: 3", s);

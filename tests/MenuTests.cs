@@ -202,6 +202,7 @@ public class MenuTests
 		Assert.Contains("text PageNum: 1 - 7", Play.Screen());
 		Play.Do("swipe SwipeArea -30", "click Back", "click Tutorial");
 		Assert.Contains("text PageNum: 1 - 7", Play.Screen());
+		Assert.Contains("text TutorialInfo: Touch the floor", Play.Screen());
 	}
 
 	[Fact]

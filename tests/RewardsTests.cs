@@ -118,20 +118,57 @@ public class RewardsTests
 		Assert.Contains("You are not logged into Facebook.", Play.Screen());
 	}
 
-	// A round won after the rewards login (District 2, worth 50 medals) adds them as play points at its game over.
-	[Fact]
-	public void AWonRoundAddsItsMedalsAsPlayPoints()
+	// A round won after the rewards login (District 2, worth 50 medals) adds them as play points at its game over; a
+	// round lost (the time runs out, no video to extend it) earns none.
+	[Theory]
+	[InlineData(true, 50, 60)]
+	[InlineData(false, 0, 10)]
+	public void AWonRoundAddsItsMedalsAsPlayPoints(bool won, int earned, int points)
 	{
 		Open();
 		LogIn(10);
 		PlayerPrefs.SetInt("SelectedLvl", 1);
 		PlayerPrefs.SetInt("TutorialDone", 1);
-		Prefs.Load("_Game");
-		Play.Do("wait 7.05", "touch 640 540", "wait 3.4", "touch 640 360", "wait 2.6", "touch 640 540", "wait 3.4",
-			"touch 640 360", "wait 2.6", "touch 640 540", "wait 8");
-		Assert.Contains("text GARVAROPoints: You earned 50 Play Points", Play.Screen());
-		Assert.True(Until(() => Server.Users[Id].Points == 60));
-		Assert.Equal(60, PlayerPrefs.GetInt("GARVARO_Coins"));
+		Environment.SetEnvironmentVariable("ADS_NO_VIDEO", won ? null : "1");
+		try
+		{
+			Prefs.Load("_Game");
+			if (won) Play.Do("wait 7.05", "touch 640 540", "wait 3.4", "touch 640 360", "wait 2.6", "touch 640 540", "wait 3.4",
+				"touch 640 360", "wait 2.6", "touch 640 540", "wait 8");
+			else Play.Do("wait 134");
+		}
+		finally { Environment.SetEnvironmentVariable("ADS_NO_VIDEO", null); }
+		Assert.Contains("text GARVAROPoints: You earned " + earned + " Play Points", Play.Screen());
+		Assert.True(Until(() => Server.Users[Id].Points == points));
+		Assert.Equal(points, PlayerPrefs.GetInt("GARVARO_Coins"));
+	}
+
+	// Started again with the same prefs file, the phone finds its play points and its player record on the server.
+	[Fact]
+	public void PointsAndThePlayerSurviveTheNextStart()
+	{
+		string dir = System.IO.Directory.CreateTempSubdirectory().FullName, prefs = System.IO.Path.Combine(dir, "p.json");
+		try
+		{
+			Device.Boot("Test", prefs);
+			Play.Do("wait 0.1", "click Call GARVARO", "click Login");
+			Until("panel: RewardsWindow");
+			Play.Do("click Add 100 Pts * Multiplier");
+			Until("text Coins: You have 100");
+			Device.Boot("_Main", prefs);
+			Play.Do("wait 3.1", "click TapToStart", "click Options", "click FacebookLogin");
+			Assert.True(Until(() => Play.Logged("User Created")));
+			Device.Boot("_Main", prefs);
+			Play.Do("wait 3.1", "click TapToStart", "click Options", "click FacebookLogin");
+			Assert.True(Until(() => Play.Logged("Player Found")));
+			Play.Do("click Back", "click Rewards");
+			Until("text Coins: You have 100");
+		}
+		finally
+		{
+			Device.Boot("_Main", null);
+			System.IO.Directory.Delete(dir, true);
+		}
 	}
 
 	[Fact]

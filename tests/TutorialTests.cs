@@ -12,8 +12,8 @@ public class TutorialTests
 		foreach (string l in lines) Assert.Contains(l, s);
 	}
 
-	// From the start of the tutorial to the final trial's message, with the harmless mistakes on the way.
-	public static void ToFinalTrial()
+	// From the start of the tutorial to the super demo's message, with the harmless mistakes on the way.
+	static void ToSuperDemo()
 	{
 		Play.Start("_TutorialGame", "editor");
 		Global_FT.bSuperState = false;	// as in a fresh program: no round left its super on
@@ -31,6 +31,12 @@ public class TutorialTests
 		Sees("panel: TutorialPanel", "text Message: Special boards");	// a stage message is not paused
 		Play.Do("click NextButton", "axis Horizontal -1", "wait 0.5", "axis Horizontal 0", "touch 640 450", "wait 1.6");
 		Sees("text Message: Super!");
+	}
+
+	// On from the super demo to the final trial's message.
+	public static void ToFinalTrial()
+	{
+		ToSuperDemo();
 		Play.Do("click NextButton", "touch 640 450", "wait 0.3", "touch 640 450", "wait 0.3");
 		Assert.Equal(2, Object.FindObjectsOfType<TutorialBall>().Length);	// super: throws every quarter second
 		Play.Do("wait 5.2");
@@ -51,6 +57,17 @@ public class TutorialTests
 		Play.Do("click NextButton", "wait 1");
 		Sees("scene: _game");
 		Assert.DoesNotContain("TutorialWindow", Play.Screen());
+	}
+
+	// A pause in the super demo's last seconds is waited out, and the final trial comes after it.
+	[Fact]
+	public void PauseInTheSuperDemoResumesToTheFinalTrial()
+	{
+		ToSuperDemo();
+		Play.Do("click NextButton", "wait 1", "click PauseButton", "wait 6");
+		Sees("panel: PauseWindow");
+		Play.Do("click ResumeButton", "wait 0.3");
+		Sees("text Message: Final trial");
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
-// Stand-in for the game's backend, the shop's coupon API and the mail API: one small web server on 127.0.0.1, kept in memory.
+// Stand-in for the game's backend, the shop's coupon API and the mail API: one small web server on 127.0.0.1, kept in
+// memory, or with its users, players and coupons in a JSON file that the start names.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +42,7 @@ namespace Backend
 		public readonly List<string> Coupons = new List<string>();
 		public readonly List<Mail> Mails = new List<Mail>();
 		public string BaseUrl { get; private set; }
+		string dataFile;
 
 		public static BackendServer Start(int port = 0)
 		{
@@ -62,6 +64,30 @@ namespace Backend
 		public void Stop()
 		{
 			listener.Close();
+		}
+
+		// Keeps the records in the file from now on, reading what it holds; null keeps them in memory only.
+		public void UseFile(string path)
+		{
+			lock (gate)
+			{
+				dataFile = path;
+				if (path == null) return;
+				JsonNode data = File.Exists(path) ? JsonNode.Parse(File.ReadAllText(path)) : null;
+				Users.Clear();
+				Players.Clear();
+				Coupons.Clear();
+				if (data == null) return;
+				foreach (var u in data["users"].Deserialize<Dictionary<string, User>>(options)) Users[u.Key] = u.Value;
+				foreach (var p in data["players"].Deserialize<Dictionary<string, JsonObject>>(options)) Players[p.Key] = p.Value;
+				Coupons.AddRange(data["coupons"].Deserialize<List<string>>(options));
+			}
+		}
+
+		void Save()
+		{
+			if (dataFile != null)
+				File.WriteAllText(dataFile, JsonSerializer.Serialize(new { users = Users, players = Players, coupons = Coupons }, options));
 		}
 
 		public void SetGame(string id, bool active, double multiplier)
@@ -92,7 +118,11 @@ namespace Backend
 				try
 				{
 					string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-					lock (gate) text = JsonSerializer.Serialize(Answer(ctx.Request, body.Length > 0 ? JsonNode.Parse(body) : null, ref code), options);
+					lock (gate)
+					{
+						text = JsonSerializer.Serialize(Answer(ctx.Request, body.Length > 0 ? JsonNode.Parse(body) : null, ref code), options);
+						if (ctx.Request.HttpMethod != "GET") Save();
+					}
 				}
 				catch (Exception e)
 				{
