@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -33,7 +34,7 @@ public static class Device
 			Server = Backend.BackendServer.Start();
 			Environment.SetEnvironmentVariable("GAME_HTTP_SERVER", Server.BaseUrl);
 		}
-		Server.UseFile(prefsFile == null ? null : System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(prefsFile)), "backend.json"));
+		Server.UseFile(prefsFile == null ? null : Path.Combine(Path.GetDirectoryName(Path.GetFullPath(prefsFile)), "backend.json"));
 		Scenes.Register();
 		Engine.LoadNow(scene, false);
 	}

@@ -123,7 +123,7 @@ public class RewardsTests
 	[Theory]
 	[InlineData(true, 50, 60)]
 	[InlineData(false, 0, 10)]
-	public void AWonRoundAddsItsMedalsAsPlayPoints(bool won, int earned, int points)
+	public void ARoundAddsItsMedalsAsPlayPointsOnlyWhenWon(bool won, int earned, int points)
 	{
 		Open();
 		LogIn(10);

@@ -78,8 +78,8 @@ namespace Backend
 				Players.Clear();
 				Coupons.Clear();
 				if (data == null) return;
-				foreach (var u in data["users"].Deserialize<Dictionary<string, User>>(options)) Users[u.Key] = u.Value;
-				foreach (var p in data["players"].Deserialize<Dictionary<string, JsonObject>>(options)) Players[p.Key] = p.Value;
+				foreach (KeyValuePair<string, User> u in data["users"].Deserialize<Dictionary<string, User>>(options)) Users[u.Key] = u.Value;
+				foreach (KeyValuePair<string, JsonObject> p in data["players"].Deserialize<Dictionary<string, JsonObject>>(options)) Players[p.Key] = p.Value;
 				Coupons.AddRange(data["coupons"].Deserialize<List<string>>(options));
 			}
 		}
