@@ -68,6 +68,7 @@ public class TutorialTests
 		Sees("panel: PauseWindow");
 		Play.Do("click ResumeButton", "wait 0.3");
 		Sees("text Message: Final trial");
+		Assert.False(Play.Logged("Exception"));
 	}
 
 	[Fact]

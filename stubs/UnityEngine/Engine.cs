@@ -325,6 +325,12 @@ namespace UnityEngine
 				if (!b.destroyed && b.isEnabled && b.gameObject.activeInHierarchy && Method(b.GetType(), message) != null) Call(b, message);
 		}
 
+		static void StartNew(List<MonoBehaviour> list)
+		{
+			foreach (MonoBehaviour b in list)
+				if (!b.started && b.awoken) { b.started = true; Call(b, "Start"); }
+		}
+
 		// One frame at a fixed step, in the engine's order.
 		public static void Frame()
 		{
@@ -336,8 +342,7 @@ namespace UnityEngine
 				try { a(); } catch (Exception e) { Debug.LogError(e.ToString()); }
 			}
 			Time.Advance(FrameStep);
-			foreach (MonoBehaviour b in Behaviours())
-				if (!b.started && b.awoken) { b.started = true; Call(b, "Start"); }
+			StartNew(Behaviours());
 			if (Time.timeScale > 0)
 			{
 				Each(Behaviours(), "FixedUpdate");
@@ -345,6 +350,7 @@ namespace UnityEngine
 				RunCoroutines(c => c.waitFor is WaitForFixedUpdate);
 			}
 			List<MonoBehaviour> live = Behaviours();
+			StartNew(live); // switched on in the fixed step: Start comes before the first Update
 			Each(live, "Update");
 			RunCoroutines(FrameReady);
 			Each(live, "LateUpdate");
