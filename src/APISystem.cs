@@ -13,7 +13,7 @@ public class APISystem : MonoBehaviour {
 	[SerializeField]
 	private string xAuthorization = "YOUR_X_AUTHORIZATION_TOKEN";
 	
-	private string addressURL ="http://203.0.113.10/";
+	private string addressURL ="https://203.0.113.10/";
 	
 	[SerializeField]
 	private string API_KEY = "YOUR_API_KEY";
@@ -52,6 +52,8 @@ public class APISystem : MonoBehaviour {
 	
 	void onRequestGetUsers (HTTPRequest request, HTTPResponse response)
 	{
+		if (response == null)
+			return;
 		Dictionary<string, object> N = (Dictionary<string, object>)Json.Deserialize(response.DataAsText);
 		object tmp;
 		if ( N.TryGetValue("error_message", out tmp) ){

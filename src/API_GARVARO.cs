@@ -19,7 +19,9 @@ public class API_GARVARO : MonoBehaviour {
 
     private bool isAdd;
     private bool existing;
+    // Points of the last Transaction, kept until the server has taken them.
     private int coins;
+    private bool isWaitingLogin;
 
     [SerializeField] private GameObject LogInWindow;
     [SerializeField] private GameObject LoginMessage;
@@ -36,7 +38,7 @@ public class API_GARVARO : MonoBehaviour {
 
     public GameObject fbpopupblocker;
 
-    private string targetURL = "http://203.0.113.10/";
+    private string targetURL = "https://203.0.113.10/";
 
     private float multiplier;
 
@@ -114,15 +116,19 @@ public class API_GARVARO : MonoBehaviour {
 
         FBPSN_Instance.PSNFBLogin();
 
-        StartCoroutine(LoggingInFacebook());
+        // One wait at a time: a login tried again after a cancelled one goes on with the wait already running.
+        if (!isWaitingLogin)
+            StartCoroutine(LoggingInFacebook());
     }
 
     IEnumerator LoggingInFacebook()
     {
+        isWaitingLogin = true;
         while (!FBPSN_Instance.isLoggedIn)
         {
             yield return null;
         }
+        isWaitingLogin = false;
 
         LoggingIn();
 
@@ -173,8 +179,6 @@ public class API_GARVARO : MonoBehaviour {
             LogInWindow.SetActive(false);
             LoadingWindow.SetActive(false);
         }
-
-        coins = 0;
     }
 
     void OnClickRefreshButton()
@@ -262,6 +266,12 @@ public class API_GARVARO : MonoBehaviour {
 
     void onRequestGetFBUser(HTTPRequest request, HTTPResponse response)
     {
+        if (response == null)
+        {
+            RequestFailed();
+            return;
+        }
+
         Debug.LogWarning("response: " + response.DataAsText);
 
         var dict = Json.Deserialize(response.DataAsText) as Dictionary<string, object>;
@@ -376,6 +386,12 @@ public class API_GARVARO : MonoBehaviour {
     }
 
     void onRequestCreateUsers(HTTPRequest request, HTTPResponse response){
+        if (response == null || !response.IsSuccess)
+        {
+            RequestFailed();
+            return;
+        }
+
         try
         {
             Debug.LogWarning("Create: " + response.DataAsText);
@@ -403,6 +419,9 @@ public class API_GARVARO : MonoBehaviour {
         PlayerPrefs.SetInt("GARVARO_Coins", coins);
 
         Hide();
+
+        // The new account gets the points kept for it.
+        StartCoroutine(UpdateUsers());
     }
 
     IEnumerator UpdateUsers(){
@@ -445,6 +464,12 @@ public class API_GARVARO : MonoBehaviour {
     }
 
     void onRequestUpdateUser(HTTPRequest request, HTTPResponse response){
+
+        if (response == null)
+        {
+            RequestFailed();
+            return;
+        }
 
         Debug.LogWarning("Update: " + response.DataAsText);
 
@@ -490,9 +515,21 @@ public class API_GARVARO : MonoBehaviour {
             }
         }
 
+        coins = 0;
+
         Hide();
         
     }
+
+    // The request got no answer: the error with its refresh button, which sends the kept points again.
+    void RequestFailed()
+    {
+        ErrorWindow.SetActive(true);
+        RefreshButton.SetActive(true);
+        LoadingWindow.SetActive(false);
+        ErrorMessage.GetComponent<tk2dTextMesh>().text = "Internet Connection not Detected";
+    }
+
     void PlayerBanned()
     {
         ErrorWindow.SetActive(true);

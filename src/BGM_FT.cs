@@ -61,7 +61,7 @@ public class BGM_FT : MonoBehaviour {
 
 				}else if(GameManager_FT.instance.gameMode == GameManager_FT.GameMode.Boss){
 					AudioClip clip;
-					if(GameManager_FT.instance.GetCurLevel() > 20){
+					if(GameManager_FT.instance.GetCurLevel() > 19){
 						clip = Resources.Load(("BGM/" + _bgmBoss_v2))as AudioClip;
 					}else{
 						clip = Resources.Load(("BGM/" + _bgmBoss))as AudioClip;

@@ -29,17 +29,19 @@ public class Ball : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Gravity is on only while playing; Pause makes the body kinematic so it freezes in place.
+        // Gravity is on only while playing; Pause makes the body kinematic so it freezes in place,
+        // and the resume gives it back the velocity it had.
         if (GameManager_FT.instance.gameState == GameManager_FT.GameState.Playing)
         {
             if (myRigidBody.isKinematic == true)
             {
                 myRigidBody.isKinematic = false;
                 myRigidBody.useGravity = true;
+                myRigidBody.velocity = storedVelocity;
             }
 
             //prevent the ball from rotating when in the air
-            this.gameObject.transform.localRotation = Quaternion.Euler(0, 0, this.gameObject.transform.localRotation.z);
+            this.gameObject.transform.localRotation = Quaternion.Euler(0, 0, this.gameObject.transform.localEulerAngles.z);
             BallBehaviour();
             BallSprite.Resume();
         }
@@ -49,6 +51,7 @@ public class Ball : MonoBehaviour
             // frames.
             if (myRigidBody.velocity != Vector3.zero)
             {
+                storedVelocity = myRigidBody.velocity;
                 myRigidBody.velocity = Vector3.zero;
                 myRigidBody.isKinematic = true;
                 myRigidBody.useGravity = false;

@@ -89,6 +89,7 @@ public class Character_FT : MonoBehaviour
 				Kagebunshin = new GameObject[bunshinLimit];
 				for (int i = 0; i < Kagebunshin.Length; i++) {
 					Kagebunshin[i] = Instantiate(BunshinPrefab, transform.position, Quaternion.identity) as GameObject;
+					Kagebunshin[i].tag = "KageBunshin";
 					Kagebunshin[i].name = "KageBunshin";
 				}
 			}
@@ -410,7 +411,9 @@ public class Character_FT : MonoBehaviour
 		} else if(selectedChar == 4) {
 			charAnim.transform.localPosition = new Vector3(0, -3.59f, 0);
 			charAnim.transform.localScale = new Vector3(9f, 8f, 1f); 
-			SuperEfx.transform.localPosition = new Vector3(1.8f, 11.77f, 0);
+			if(SuperEfx != null) {
+				SuperEfx.transform.localPosition = new Vector3(1.8f, 11.77f, 0);
+			}
 		} else if(selectedChar == 5) {
 			charAnim.transform.localScale = new Vector3(0.55f, 0.55f, 1f); 
 			charAnim.transform.localPosition = new Vector3(-0.71f, -2.05f, 0);

@@ -22,6 +22,7 @@ public class ChartBoostAds : MonoBehaviour {
 		if(!IsUpdate && isFirstTime || IsUpdate){
 			adsTimeAllowed = false;
 			isFirstTime = false;
+			StartCoroutine(StartTimerAds());
 		}
 	}
 

@@ -138,7 +138,7 @@ public class CodeMenu : MonoBehaviour {
 
 		Hashtable EmailTemp = new Hashtable();
 		EmailTemp.Add("name","email");
-		EmailTemp.Add("content",m_emailRecipeint.Trim(new char[] { '@' }));
+		EmailTemp.Add("content",m_emailRecipeint.Split('@')[0]);
 
 		Hashtable CodeTemp = new Hashtable();
 		CodeTemp.Add("name","code");
@@ -185,7 +185,7 @@ public class CodeMenu : MonoBehaviour {
 
 		Hashtable To = new Hashtable();
 		To.Add("email",m_emailRecipeint);
-		To.Add("name",m_emailRecipeint.Trim(new char[] { '@' }));
+		To.Add("name",m_emailRecipeint.Split('@')[0]);
 		To.Add("type","to");
 		ToList.Add(To);
 
@@ -211,7 +211,7 @@ public class CodeMenu : MonoBehaviour {
 		ArrayList merge = new ArrayList();
 
 		Hashtable Merge = new Hashtable();
-		Merge.Add("rcpt","m_emailRecipeint");
+		Merge.Add("rcpt",m_emailRecipeint);
 
 		ArrayList vars = new ArrayList();
 

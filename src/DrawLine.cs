@@ -28,7 +28,7 @@ public class DrawLine : MonoBehaviour
 		while (i < lengthOfLineRenderer)//looping for the repetation of positions
 		{
 			pos += new Vector3(time, 0, 0);
-			lineRenderer.SetPosition(1, pos);
+			lineRenderer.SetPosition(i, pos);
 			i++;
 		}		
 	}

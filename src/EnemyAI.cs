@@ -4,6 +4,8 @@ public class EnemyAI : Character_FT
 {	
 	private float maxSpeed;
 	private float rateOfFire = 1.5f;
+	// The level's rate outside the super, set in Awake.
+	private float levelRateOfFire;
 	[SerializeField]
 	private float shootTime;
 	private float prevTranslation;
@@ -87,6 +89,7 @@ public class EnemyAI : Character_FT
 			break;
 		default:
 			selectedChar = 1;
+			maxSpeed = speed;
 			if(PlayerPrefs.GetInt("SelectedChar") == 1)
 			{
 				charObj.GetComponentInChildren<tk2dSprite>().color = new Color(137f/255f, 137f/255f, 137f/255f);
@@ -94,6 +97,7 @@ public class EnemyAI : Character_FT
 			}
 			break;
 		}
+		levelRateOfFire = rateOfFire;
 	
 	}
 	
@@ -209,11 +213,11 @@ public class EnemyAI : Character_FT
 			}
 			else if (target == 2)
 			{
-				targetHoop = BoardMid.transform.GetChild(Random.Range(0,BoardTop.transform.childCount)).gameObject;
+				targetHoop = BoardMid.transform.GetChild(Random.Range(0,BoardMid.transform.childCount)).gameObject;
 			}
 			else if (target == 1)
 			{
-				targetHoop = BoardBot.transform.GetChild(Random.Range(0,BoardTop.transform.childCount)).gameObject;
+				targetHoop = BoardBot.transform.GetChild(Random.Range(0,BoardBot.transform.childCount)).gameObject;
 			}
 		}
 		
@@ -304,7 +308,7 @@ public class EnemyAI : Character_FT
 		}
 		else if(!Global_FT.bSuperStateBoss)
 		{
-			rateOfFire = 1.5f;
+			rateOfFire = levelRateOfFire;
 		}
 		
 
@@ -317,16 +321,16 @@ public class EnemyAI : Character_FT
 		TargetSelect();
 		
 		// isRapidFire makes the 1.75 factor apply once when super state begins and undo once when
-		// it ends.
+		// it ends; the factor shortens the cooldown.
 		if(Global_FT.bSuperStateBoss && !isRapidFire)
 		{
 			isRapidFire = true;
-			rateOfFire *= 1.75f;
+			rateOfFire /= 1.75f;
 		}
 		else if (!Global_FT.bSuperStateBoss && isRapidFire)
 		{
 			isRapidFire = false;
-			rateOfFire /= 1.75f;
+			rateOfFire *= 1.75f;
 		}
 		 
 		if (animState != AnimState.Shoot && targetHoop != null)
@@ -373,11 +377,11 @@ public class EnemyAI : Character_FT
 			
 			
 			
-			if (distanceFromTarget > radius)
+			if (distanceFromTarget > radius *1.4f)
 			{
 				translation = -1 * sideMultiplyer ;
 			}
-			else if (distanceFromTarget < radius *1.4f)
+			else if (distanceFromTarget < radius)
 			{
 				translation = 1 * sideMultiplyer;
 			}	

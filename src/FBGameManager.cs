@@ -21,9 +21,12 @@ public class FBGameManager : MonoBehaviour {
 	}
 
 	IEnumerator LoggingInFacebook(bool p_isShare, bool p_shareArcade = false){
-		while(!FacebookManager.Instance.isLoggedIn)
+		// Waits for the login's answer; a cancelled or failed login lets the share be tapped again.
+		while(!FacebookManager.Instance.isLoggedIn && FacebookManager.Instance.isLoggingIn)
 			yield return null;
-		if(p_isShare && !p_shareArcade)
+		if(!FacebookManager.Instance.isLoggedIn)
+			isClick = false;
+		else if(p_isShare && !p_shareArcade)
 			Share();
 		else if (p_isShare && p_shareArcade)
 			ShareAracde();
@@ -33,11 +36,13 @@ public class FBGameManager : MonoBehaviour {
 	public void Share()
 	{
 		FacebookManager.Instance.ShareScore (m_level,  m_score);
+		isClick = false;
 	}
 
 	public void ShareAracde()
 	{
 		FacebookManager.Instance.ShareArcade(m_ArcadeBest);
+		isClick = false;
 	}
 
 	#endregion
@@ -49,14 +54,14 @@ public class FBGameManager : MonoBehaviour {
 	{
 		if(isClick)return;
 		m_ArcadeBest = p_ArcadeBest;
+		// Set until the share is handed to Facebook.
+		isClick = true;
 		if (FB.IsLoggedIn){
 			ShareAracde();
-			isClick = true;
 		}
 		else
 		{
 			OnClickFBLogIn(true,true);
-			isClick = true;
 		}
 	}
 
@@ -65,14 +70,13 @@ public class FBGameManager : MonoBehaviour {
 		if(isClick)return;
 		m_level = p_currentLevel;
 		m_score = p_score;
+		isClick = true;
 		if (FB.IsLoggedIn){
 			Share();
-			isClick = true;
 		}
 		else
 		{
 			OnClickFBLogIn(true,false);
-			isClick = true;
 		}
 	}
 

@@ -137,7 +137,7 @@ public class FB_GARVARO : MonoBehaviour {
     {
         object strJson;
 
-        if (dict.TryGetValue(key, out strJson))
+        if (dict != null && dict.TryGetValue(key, out strJson))
         {
             return (string)strJson;
         }

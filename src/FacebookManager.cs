@@ -29,6 +29,8 @@ public class FacebookManager : MonoBehaviour
 	private string FeedReference = string.Empty;
 
     public bool isLoggedIn;
+    // A login asked for and not answered yet.
+    public bool isLoggingIn;
     public Dictionary<string, string> userProfile;
     #endregion
 
@@ -110,10 +112,12 @@ public class FacebookManager : MonoBehaviour
         try
         {
             // An empty scope string requests only the default permissions.
+            isLoggingIn = true;
             FB.Login(string.Empty, FBLoginCallback);
         }
         catch (UnityException e)
         {
+            isLoggingIn = false;
             UnityAndroidExtras.instance.makeToast("No Internet Connection", 1);
             Debug.LogWarning(e.ToString());
         }
@@ -135,6 +139,7 @@ public class FacebookManager : MonoBehaviour
         }
         else
         {
+            isLoggingIn = false;
             Debug.Log("FBLoginCallback: User canceled login");
 			// The user canceled the login (Result is empty)
 			UnityAndroidExtras.instance.makeToast("An Error has Occurred", 1);
@@ -143,6 +148,7 @@ public class FacebookManager : MonoBehaviour
 
     void FBAPICallback(FBResult result)
     {
+        isLoggingIn = false;
         // Error
         if (!string.IsNullOrEmpty(result.Error))
         {

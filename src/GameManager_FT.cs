@@ -701,7 +701,9 @@ public class GameManager_FT : MonoBehaviour {
 			if (isWin)
 			{
 				SoundManager.PlayClip("victory", 12);
-				SoundManager.audiosource12.volume = 0.1f;
+				// With the effects off nothing was looked up or played.
+				if (SoundManager.audiosource12 != null)
+					SoundManager.audiosource12.volume = 0.1f;
 				Global_FT.winnerPlayer = true;
 			}
 			else

@@ -53,7 +53,7 @@ public class InAppManager : Singleton<InAppManager> {
 
 		foreach( var error in Unibiller.Errors )
 		{
-			Debug.LogError( "onBillerReady:" + Unibiller.Errors );
+			Debug.LogError( "onBillerReady:" + error );
 			log += " Errors: " + error;
 		}
 	}

@@ -69,9 +69,9 @@ public class PlayerAfterImage : Character_FT
 			if (target == 3) {
 				targetHoop = BoardTop.transform.GetChild (Random.Range (0, BoardTop.transform.childCount)).gameObject;
 			} else if (target == 2) {
-				targetHoop = BoardMid.transform.GetChild (Random.Range (0, BoardTop.transform.childCount)).gameObject;
+				targetHoop = BoardMid.transform.GetChild (Random.Range (0, BoardMid.transform.childCount)).gameObject;
 			} else if (target == 1) {
-				targetHoop = BoardBot.transform.GetChild (Random.Range (0, BoardTop.transform.childCount)).gameObject;
+				targetHoop = BoardBot.transform.GetChild (Random.Range (0, BoardBot.transform.childCount)).gameObject;
 			}
 		}
 	}
@@ -131,15 +131,15 @@ public class PlayerAfterImage : Character_FT
 
 		TargetSelect ();
 
-		// Each flag change applies the 1.75 factor only once, so rateOfFire returns to its base
-		// value when the boss super ends.
+		// Each flag change applies the 1.75 factor only once: the boss super shortens the cooldown,
+		// and rateOfFire returns to its base value when the super ends.
 		if (Global_FT.bSuperStateBoss && !isRapidFire) {
 			isRapidFire = true;
-			rateOfFire *= 1.75f;
+			rateOfFire /= 1.75f;
 		}
 		else if (!Global_FT.bSuperStateBoss && isRapidFire) {
 			isRapidFire = false;
-			rateOfFire /= 1.75f;
+			rateOfFire *= 1.75f;
 		}
 
 		if (animState != AnimState.Shoot && targetHoop != null) {
@@ -164,9 +164,9 @@ public class PlayerAfterImage : Character_FT
 
 			// The shooter moves until the distance lies between the lead distance and 1.4 times
 			// it, which is where it throws.
-			if (diffDist > targetReqDist)
+			if (diffDist > targetReqDist * 1.4f)
 				translation = -1 * trnsCntrlr;
-			else if (diffDist < targetReqDist * 1.4f)
+			else if (diffDist < targetReqDist)
 				translation = 1 * trnsCntrlr;
 
 			if (prevTranslation != translation) {

@@ -125,10 +125,10 @@ public class PlayerHero : Character_FT
 		Touch touch;
 		for (int i = 0; i < touchNum; i++) 	
 		{	
-			touch = Input.GetTouch (0);
+			touch = Input.GetTouch (i);
 			if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved)
 			{
-				Vector3 InputTouchPosition = MainCamera.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, -30));
+				Vector3 InputTouchPosition = MainCamera.ScreenToWorldPoint (new Vector3 (touch.position.x, touch.position.y, -30));
 
 				// Touches below y = -20 move the player; touches between -20 and 55 throw.
 				if (InputTouchPosition.y < -20) {

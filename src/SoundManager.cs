@@ -25,12 +25,16 @@ public class SoundManager: MonoBehaviour
   public static AudioClip clip;
   
   /// <summary>
-  /// Returns empty when effects are muted or the channel has no clip; an index outside 1 to 12 also
-  /// gives empty.
+  /// Returns empty when effects are muted, the sources were not looked up yet or the channel has no
+  /// clip; an index outside 1 to 12 also gives empty.
   /// </summary>
   public static string GetClipName(int channelIdx)
   {
 	if(PlayerPrefs.GetInt("sfxState")== 1)
+		return string.Empty;
+
+	// PlayClip looks all the sources up together, so none is there before its first play.
+	if (audiosource1 == null)
 		return string.Empty;
 
     if (channelIdx == 12 && audiosource12.clip != null)
@@ -201,10 +205,13 @@ public class SoundManager: MonoBehaviour
 
 	/// <summary>
 	/// Sets volume to zero as well as stopping; PlayClip always sets the volume again, so a later
-	/// play is not silent.
+	/// play is not silent. Before the first PlayClip nothing plays, so there is nothing to stop.
 	/// </summary>
 	public static void StopClip(int channelIdx)
 	{
+		if (audiosource1 == null)
+			return;
+
         if (channelIdx == 12)
         {
             audiosource12.volume = 0f;

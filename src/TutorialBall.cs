@@ -20,9 +20,11 @@ public class TutorialBall : MonoBehaviour
 	{
 		if(TutorialManager.instance.curState == TutorialManager.TutorialState.Pause)
 		{
-			// The freeze runs only once: after the velocity is zero the later frames skip it.
+			// The freeze runs only once: after the velocity is zero the later frames skip it. The
+			// velocity is kept for the resume.
 			if(myRigidBody.velocity != Vector3.zero)
 			{
+				storedVelocity = myRigidBody.velocity;
 				myRigidBody.velocity = Vector3.zero;
 				myRigidBody.isKinematic = true;
 				myRigidBody.useGravity = false;
@@ -35,6 +37,7 @@ public class TutorialBall : MonoBehaviour
 		{
 			myRigidBody.isKinematic = false;
 			myRigidBody.useGravity = true;
+			myRigidBody.velocity = storedVelocity;
 		}
 
 
@@ -68,7 +71,7 @@ public class TutorialBall : MonoBehaviour
 			BallSprite.ClipFps = 12;
 		}
 	
-		// The ball is removed as soon as the tutorial leaves the Start state.
+		// The ball is removed as soon as the tutorial leaves the Playing state.
 		if (TutorialManager.instance.curState != TutorialManager.TutorialState.Playing)
 			this.gameObject.SetActive (false);
 	}

@@ -470,7 +470,8 @@ public class TutorialManager : MonoBehaviour
         btnMsg.text = "Finish";
         PlayerPrefs.SetInt("TutorialDone", 1);
         SoundManager.PlayClip("victory", 12);
-        SoundManager.audiosource12.volume = 0.1f;
+        if (SoundManager.audiosource12 != null)
+            SoundManager.audiosource12.volume = 0.1f;
         Global_FT.winnerPlayer = true;
 
         TutorialPanel.SetActive(true);

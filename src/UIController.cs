@@ -516,15 +516,15 @@ public class UIController : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Punches the prompt's scale every frame while the title is current; the loop ends on the
-	/// first frame after another panel loads.
+	/// Punches the prompt's scale once a second while the title is current; the loop ends on the
+	/// first punch after another panel loads.
 	/// </summary>
 	IEnumerator IPulsateBtn(GameObject obj)
 	{
 		while(curloadedPanel == TitlePanel)
 		{
 			iTween.PunchScale(obj,new Vector3(0.1f,0.1f,1f),1.0f);
-			yield return new WaitForEndOfFrame();
+			yield return new WaitForSeconds(1.0f);
 		}
 	}
 	

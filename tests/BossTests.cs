@@ -355,23 +355,29 @@ public class BossTests
 		Assert.Equal(120f, Global_FT.time_game, 0);
 	}
 
-	// The boss throws at most every 1.5 s, every 1.35 s in its super (held on here): the shortest gap between its throws.
+	// The shortest gap between a thrower's throws, its super held on or off: the boss throws at most every 1.5 s, every
+	// 1.35 s in its super; District 30's boss every 4 s; District 40's Kidlatte boss and its clone 1.75 times as often in
+	// the super (1.5 s and 0.85 s become 0.86 s and 0.49 s).
 	[Theory]
-	[InlineData(false, 90, 100)]
-	[InlineData(true, 81, 88)]
-	public void BossSuper_FiresFaster(bool super, int least, int most)
+	[InlineData(9, "Boss", false, 90, 100)]
+	[InlineData(9, "Boss", true, 81, 88)]
+	[InlineData(29, "Boss", false, 240, 260)]
+	[InlineData(39, "Boss", true, 51, 58)]
+	[InlineData(39, "KageBunshin_Prime", true, 29, 40)]
+	public void BossThrowRates_FasterInTheSuper(int lvl, string thrower, bool super, int least, int most)
 	{
-		Round(9);
+		Round(lvl);
 		Play.Do("wait 5.6");
-		int last = -1000, balls = 0, gap = 1000;
+		int last = -1000, gap = 1000;
+		bool shooting = false;
 		for (int f = 0; f < 60 * 40; f++)
 		{
 			if (super) Global_FT.time_superBoss = 5;
 			Global_FT.bSuperStateBoss = super;
 			Play.Do("wait 0.0167");
-			int n = GameObject.FindGameObjectsWithTag("BossBall").Length;
-			if (n > balls) { gap = Math.Min(gap, f - last); last = f; }
-			balls = n;
+			bool shoots = Clip(thrower).EndsWith("Shoot");
+			if (shoots && !shooting) { gap = Math.Min(gap, f - last); last = f; }
+			shooting = shoots;
 		}
 		Assert.InRange(gap, least, most);
 	}

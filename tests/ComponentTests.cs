@@ -150,17 +150,18 @@ public class ComponentTests
 		Assert.False(Rewards("CodeWindow/CodeBack").GetComponent<BoxCollider>().enabled);
 	}
 
-	// The line starts at (0, 1) and its end moves right every frame.
+	// The line runs right from (0, 1): each of its twenty points further than the one before, all moving right every frame.
 	[Fact]
-	public void DrawLineMovesItsEndEveryFrame()
+	public void DrawLineMovesItsPointsEveryFrame()
 	{
 		Play.Start("Test");
 		Play.Do("wait 0.1");
 		LineRenderer line = Play.Find<LineRenderer>("Line");
-		Assert.Equal(new Vector3(0, 1, 0), line.positions[0]);
-		float end = line.positions[1].x;
+		Assert.Equal(20, line.positions.Length);
+		for (int i = 1; i < 20; i++) Assert.True(line.positions[i].x > line.positions[i - 1].x && line.positions[i].y == 1);
+		float start = line.positions[0].x;
 		Play.Do("wait 0.05");
-		Assert.True(line.positions[1].x > end);
+		Assert.True(line.positions[0].x > start);
 	}
 
 	// The splash logo fades in from clear while the splash shows; the tap-to-move sign pulses to its second red and back.

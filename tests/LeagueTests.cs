@@ -195,6 +195,7 @@ public class LeagueTests
 		Assert.True(Play.Find<tk2dSpriteAnimator>("PlayerHero/Char/Sprite").Paused);
 		Play.Do("key Escape", "wait 0.1");
 		Assert.Contains("panel: HUD", Play.Screen());
+		Assert.True(GameObject.FindWithTag("Ball").transform.position.y > ball);	// still on its way up
 		Assert.False(Banner());
 		Assert.NotEqual(board, X("Board_Line Top/Board"));
 		Play.Do("key Escape");
@@ -251,12 +252,18 @@ public class LeagueTests
 		finally { System.Environment.SetEnvironmentVariable("ADS_NO_VIDEO", null); }
 	}
 
+	// A cancelled sign-in lets Share be tapped again.
 	[Fact]
 	public void SharingAWin_SignsInPostsTheScoreOnceAndDisablesTheButton()
 	{
 		Enter(2);
 		Play.Do(Win);
-		Play.Do("wait 8", "click Share", "wait 0.5");
+		System.Environment.SetEnvironmentVariable("FB_LOGIN_FAIL", "1");
+		try { Play.Do("wait 8", "click Share", "wait 0.5"); }
+		finally { System.Environment.SetEnvironmentVariable("FB_LOGIN_FAIL", null); }
+		Assert.Contains("toast: An Error has Occurred", Play.Screen());
+		Assert.Empty(FB.Posts);
+		Play.Do("click Share", "wait 0.5");
 		string score = Play.Find<tk2dTextMesh>("PlayerScore").text;
 		Assert.True(FB.IsLoggedIn);
 		Assert.Contains("posted: I have scored " + score + " points at District 2!", Play.Screen());
@@ -264,6 +271,41 @@ public class LeagueTests
 		Assert.StartsWith("nothing to tap", Device.Command("click Share"));
 		Assert.Single(FB.Posts);
 		Assert.True(Device.WaitFor(() => Play.Logged("Player Found") || Play.Logged("User Created"), 5));
+	}
+
+	// Effects off on a fresh phone: no sound was ever played, and the won round still ends on its window.
+	[Fact]
+	public void WinningWithTheEffectsOff_ShowsTheLevelWindow()
+	{
+		Play.Start("_Game");
+		PlayerPrefs.SetInt("SelectedLvl", 0);
+		PlayerPrefs.SetInt("TutorialDone", 1);
+		PlayerPrefs.SetInt("sfxState", 1);
+		foreach (System.Reflection.FieldInfo f in typeof(SoundManager).GetFields().Where(f => f.FieldType == typeof(AudioSource))) f.SetValue(null, null);
+		Prefs.Load("_Game");
+		Play.Do("wait 5.6");
+		Play.Do(Win);
+		Play.Do("wait 8");
+		Assert.Contains("sprite LevelWindow: _level complete window", Play.Screen());
+	}
+
+	// Two fingers in one frame, each read where it touches: a throw while the other finger is on the walk area below,
+	// and in the tutorial a walk while the other finger is up on the throw area.
+	[Fact]
+	public void TwoFingersAtOnce_EachIsReadWhereItTouches()
+	{
+		Round(1);
+		Input.SetTouch(640, 540);
+		Input.SetTouch(1000, 100);
+		Play.Do("wait 0.3");
+		Assert.Equal(1, Balls());
+
+		Play.Start("_TutorialGame");
+		Play.Do("wait 5.3");
+		Input.SetTouch(1000, 100);
+		Input.SetTouch(640, 450);
+		Play.Do("wait 0.0167");
+		Assert.True(X("Player") > 0);
 	}
 
 	[Fact]

@@ -43,17 +43,26 @@ public class TutorialTests
 		Sees("text Message: Final trial", "text Score: 0", "text TargetScore: 100", "sprite Arrow");
 	}
 
-	[Fact]
-	public void TutorialRunsItsStagesToTheGame()
+	// With the effects off (as a phone that never played one) the tutorial ends the same, silently. A pause while the
+	// ball flies keeps its way.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void TutorialRunsItsStagesToTheGame(bool effectsOff)
 	{
 		ToFinalTrial();
+		if (effectsOff)
+		{
+			PlayerPrefs.SetInt("sfxState", 1);
+			foreach (System.Reflection.FieldInfo f in typeof(SoundManager).GetFields()) if (f.FieldType == typeof(AudioSource)) f.SetValue(null, null);
+		}
 		// The three lines line up above x 0 six seconds after the trial starts: a throw at the top line scores in
 		// all three, a combo of 3.
-		Play.Do("click NextButton", "wait 4.6", "touch 640 540", "wait 2.5");
+		Play.Do("click NextButton", "wait 4.6", "touch 640 540", "wait 0.5", "click PauseButton", "wait 1", "click ResumeButton", "wait 1.9");
 		Sees("text NextLabel: Finish", "text Message: Well done", "text Score: 280");
 		Assert.InRange(Play.Find<tk2dClippedSprite>("TimeBar").ClipRect.width, 0.97f, 0.99f);
 		Assert.Equal(1, PlayerPrefs.GetInt("TutorialDone"));
-		Assert.Equal("victory", SoundManager.audiosource12.clip.name);
+		Assert.Equal(effectsOff ? null : "victory", SoundManager.audiosource12?.clip.name);
 		Play.Do("click NextButton", "wait 1");
 		Sees("scene: _game");
 		Assert.DoesNotContain("TutorialWindow", Play.Screen());
