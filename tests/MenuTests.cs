@@ -223,6 +223,11 @@ public class MenuTests
 		Play.Do("click League");
 		Assert.False(ChartBoostAds.Instance.isFirstTime);
 		Assert.False(Banner());
+		float shown = Time.time;	// the first ad; the next one four minutes on
+		Assert.True(Device.WaitFor(() => ChartBoostAds.Instance.adsTimeAllowed, 241));
+		Assert.InRange(Time.time - shown, 239.9f, 240.1f);
+		Play.Do("wait 0.1");
+		Assert.False(ChartBoostAds.Instance.adsTimeAllowed);
 		Play.Do("click Back", "click Arcade");
 		Assert.True(Banner());
 		Assert.Equal(1, Count("GA session start"));

@@ -118,6 +118,51 @@ public class RewardsTests
 		Assert.Contains("You are not logged into Facebook.", Play.Screen());
 	}
 
+	// Points earned while logged out wait for the login, and are added once even after a cancelled login was tried again.
+	[Fact]
+	public void PointsEarnedLoggedOutAreAddedOnceAtTheLogin()
+	{
+		Open();
+		Play.Do("wait 0.1", "click Add 100 Pts * Multiplier");
+		Environment.SetEnvironmentVariable("FB_LOGIN_FAIL", "1");
+		try
+		{
+			Play.Do("click Login");
+			Assert.True(Device.WaitFor(() => Play.Logged("GARVARO: canceled login"), 5));
+		}
+		finally { Environment.SetEnvironmentVariable("FB_LOGIN_FAIL", null); }
+		Play.Do("click Login");
+		Assert.True(Until(() => Server.Users.ContainsKey(Id) && Server.Users[Id].Points == 100));
+		Play.Do("wait 1");
+		Assert.Equal(100, Server.Users[Id].Points);
+		Assert.Equal(100, PlayerPrefs.GetInt("GARVARO_Coins"));
+	}
+
+	// A request the server never answers shows the error instead of loading for ever, the user lookup's and the
+	// update's; the refresh then sends the kept points again.
+	[Fact]
+	public void UnansweredRequestsShowTheErrorAndTheRefreshSendsThePointsAgain()
+	{
+		Open();
+		User(10);
+		string server = Environment.GetEnvironmentVariable("GAME_HTTP_SERVER");
+		const string Error = "text ErrorMessage: Internet Connection not Detected";
+		try
+		{
+			Environment.SetEnvironmentVariable("GAME_HTTP_SERVER", "http://127.0.0.1:1");
+			Play.Do("wait 0.1", "click Call GARVARO", "click Login");
+			Until(Error);
+			Play.Do("click RefreshButton");	// it hides the error; the update's failure shows it again
+			Until(Error);
+			Play.Do("click Add 100 Pts * Multiplier");
+			Until(Error);
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_HTTP_SERVER", server); }
+		Play.Do("click RefreshButton");
+		Assert.True(Until(() => Server.Users[Id].Points == 110));
+		Assert.Contains("text Coins: You have 110", Until("panel: RewardsWindow"));
+	}
+
 	// A round won after the rewards login (District 2, worth 50 medals) adds them as play points at its game over; a
 	// round lost (the time runs out, no video to extend it) earns none.
 	[Theory]
