@@ -74,10 +74,14 @@ public class APISystem : MonoBehaviour {
 		request.AddHeader("Content-Type", "application/json");
 		request.Timeout = System.TimeSpan.FromSeconds(60);
 		Hashtable dataHash = new Hashtable();
+		// A profile may lack these two: FacebookManager drops the empty fields.
+		string email, gender;
+		FacebookManager.Instance.userProfile.TryGetValue("email", out email);
+		FacebookManager.Instance.userProfile.TryGetValue("gender", out gender);
 		dataHash.Add("fname", FacebookManager.Instance.userProfile["first_name"]);
 		dataHash.Add("lname", FacebookManager.Instance.userProfile["last_name"]);
-		dataHash.Add("email", FacebookManager.Instance.userProfile["email"]);
-		dataHash.Add("gender", FacebookManager.Instance.userProfile["gender"][0]);
+		dataHash.Add("email", email ?? string.Empty);
+		dataHash.Add("gender", gender == null ? (object)string.Empty : gender[0]);
 		dataHash.Add("fb_id", FacebookManager.Instance.userProfile["facebookId"]);
 		dataHash.Add("fb_pic", "https://graph.facebook.com/"+FB.UserId+"/picture?type=large&return_ssl_resources=1");
 		request.RawData = System.Text.Encoding.UTF8.GetBytes(Json.Serialize(dataHash));

@@ -229,6 +229,7 @@ public class RewardsTests
 		Assert.Equal(150, Server.Users[Id].Points);
 	}
 
+	// A new player whose profile has no email is created all the same.
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -236,18 +237,18 @@ public class RewardsTests
 	{
 		Open(null, "_Main");
 		if (known) Server.Players[Id] = new JsonObject { ["fb_id"] = Id, ["fname"] = "Old" };
-		Environment.SetEnvironmentVariable("FB_EMAIL", known ? "" : null);	// a profile with no email: the field is dropped
+		Environment.SetEnvironmentVariable("FB_EMAIL", known ? null : "");	// a profile with no email: the field is dropped
 		try
 		{
 			Play.Do("wait 3.1", "click TapToStart", "click Options", "click FacebookLogin");
 			Assert.True(Until(() => Play.Logged(known ? "Player Found" : "User Created")));
 		}
 		finally { Environment.SetEnvironmentVariable("FB_EMAIL", null); }
-		Assert.Equal(!known, FacebookManager.Instance.userProfile.ContainsKey("email"));
+		Assert.Equal(known, FacebookManager.Instance.userProfile.ContainsKey("email"));
 		Assert.Equal("Juan", FacebookManager.Instance.userProfile["first_name"]);
 		Assert.Contains("text FacebookLoggedIn: Logged in with Facebook", Play.Screen());
 		Assert.Equal(known ? "Old" : "Juan", (string)Server.Players[Id]["fname"]);
-		if (!known) Assert.Equal("juan@example.com", (string)Server.Players[Id]["email"]);
+		if (!known) Assert.Equal("", (string)Server.Players[Id]["email"]);
 	}
 
 	[Fact]
