@@ -108,11 +108,12 @@ namespace Backend
 
 		async Task Loop()
 		{
-			while (true)
+			while (listener.IsListening)
 			{
 				HttpListenerContext ctx;
+				// A connection lost before its request was read ends only that request; Stop ends the loop.
 				try { ctx = await listener.GetContextAsync(); }
-				catch (Exception) { return; }
+				catch (Exception) { continue; }
 				int code = 200;
 				string text;
 				try
@@ -130,11 +131,15 @@ namespace Backend
 					text = JsonSerializer.Serialize(new { message = e.Message });
 				}
 				byte[] data = Encoding.UTF8.GetBytes(text);
-				ctx.Response.StatusCode = code;
-				ctx.Response.ContentType = "application/json";
-				ctx.Response.ContentLength64 = data.Length;
-				ctx.Response.OutputStream.Write(data);
-				ctx.Response.Close();
+				try
+				{
+					ctx.Response.StatusCode = code;
+					ctx.Response.ContentType = "application/json";
+					ctx.Response.ContentLength64 = data.Length;
+					ctx.Response.OutputStream.Write(data);
+					ctx.Response.Close();
+				}
+				catch (Exception) { }	// the client has gone
 			}
 		}
 
