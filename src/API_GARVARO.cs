@@ -136,7 +136,7 @@ public class API_GARVARO : MonoBehaviour {
 
         if (!isAdd)
         {
-            Singleton<UI>.Instance.OnLoggingIn();
+            UI.Instance.OnLoggingIn();
         }
     }
 
@@ -230,7 +230,7 @@ public class API_GARVARO : MonoBehaviour {
                     
                     if(pair.Value.ToString() == "False"){
                         Hide();
-                        Singleton<UI>.Instance.StoreVoucherWindow.SetActive(false);
+                        UI.Instance.StoreVoucherWindow.SetActive(false);
                     }
 
                 }

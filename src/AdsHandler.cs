@@ -6,7 +6,7 @@ public class AdsHandler : MonoBehaviour {
 	private GameObject AdsObject;
 
 	void Start () {
-		if(!(bool)ChartBoostAds.Instance){
+		if(!ChartBoostAds.Instance){
 			Instantiate(AdsObject);
 		}
 	}

@@ -130,7 +130,7 @@ public class FB_GARVARO : MonoBehaviour {
 
     void sendFB()
     {
-        Singleton<UI>.Instance.sendEmailToFB(FB_email);
+        UI.Instance.sendEmailToFB(FB_email);
     }
 
     private string getDataValueForKey(Dictionary<string, object> dict, string key)

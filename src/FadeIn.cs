@@ -9,7 +9,7 @@ public class FadeIn : MonoBehaviour {
 	private tk2dSprite sprt;
 
 	void Start () {
-		sprt = base.gameObject.GetComponent<tk2dSprite> ();
+		sprt = gameObject.GetComponent<tk2dSprite> ();
 		sprt.color = transparent;		
 	}
 	void Update () {

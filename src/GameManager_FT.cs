@@ -621,7 +621,7 @@ public class GameManager_FT : MonoBehaviour {
 	{
 		// The loop ends only once gameState is GameEnd; while paused or showing a panel it keeps
 		// waking every spawnSpeed seconds without spawning anything.
-		while (true && gameState != GameState.GameEnd)
+		while (gameState != GameState.GameEnd)
 		{
 			if (gameState == GameState.Playing)
 			{

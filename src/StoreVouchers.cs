@@ -40,7 +40,7 @@ public class StoreVouchers : Singleton<StoreVouchers> {
 	/// </summary>
 	public void OnVL ()
 	{
-		Singleton<UI>.Instance.StoreVoucherWindow.SetActive(true);
+		UI.Instance.StoreVoucherWindow.SetActive(true);
 	}
 
 	/// <summary>
