@@ -54,9 +54,9 @@ public class APISystem : MonoBehaviour {
 	{
 		if (response == null)
 			return;
-		Dictionary<string, object> N = (Dictionary<string, object>)Json.Deserialize(response.DataAsText);
+		Dictionary<string, object> dict = (Dictionary<string, object>)Json.Deserialize(response.DataAsText);
 		object tmp;
-		if ( N.TryGetValue("error_message", out tmp) ){
+		if ( dict.TryGetValue("error_message", out tmp) ){
 			StartCoroutine(CreateUser());
 			Debug.Log("Creating User");
 		}else{

@@ -221,9 +221,9 @@ public class API_GARVARO : MonoBehaviour {
         foreach (var o in dictArray)
         {
     
-            var array = (Dictionary<string, object>)o;
+            var game = (Dictionary<string, object>)o;
 
-            foreach (KeyValuePair<string, object> pair in array)
+            foreach (KeyValuePair<string, object> pair in game)
             {
 
                 if(pair.Key == "is_active"){
@@ -287,9 +287,9 @@ public class API_GARVARO : MonoBehaviour {
 
             foreach (var o in dictArray)
             {
-                var array = (Dictionary<string, object>) o;
+                var user = (Dictionary<string, object>) o;
                 
-                foreach (KeyValuePair<string, object> pair in array)
+                foreach (KeyValuePair<string, object> pair in user)
                 {
                     if (pair.Key.ToString() == "active")
                     {
@@ -333,9 +333,9 @@ public class API_GARVARO : MonoBehaviour {
 
         foreach(var o in dictArray)
         {
-            var array = (Dictionary<string, object>) o;
+            var user = (Dictionary<string, object>) o;
 
-            foreach (KeyValuePair<string, object> pair in array)
+            foreach (KeyValuePair<string, object> pair in user)
             {
                 if (pair.Key == "fbid")
                 {

@@ -247,13 +247,13 @@ public class CodeMenu : MonoBehaviour {
 		{
 			Debug.LogWarning(response.DataAsText);
 
-			var dictExcel = (List<System.Object>)Json.Deserialize(response.DataAsText);
+			var results = (List<System.Object>)Json.Deserialize(response.DataAsText);
 			
-			foreach (var obj in dictExcel) 
+			foreach (var obj in results) 
 			{
-				Dictionary<string, System.Object> groceryData = (Dictionary<string, System.Object>)(obj);
+				Dictionary<string, System.Object> result = (Dictionary<string, System.Object>)(obj);
 
-				foreach(var grocery in groceryData)
+				foreach(var field in result)
 				{
 				}
 			}

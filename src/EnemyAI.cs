@@ -158,17 +158,17 @@ public class EnemyAI : Character_FT
 		// leaving the travel range.
 		if(targetHoop == null)
 		{
-			// Random.Range with ints excludes the upper bound, so reset is 0 to 9 and each value
+			// Random.Range with ints excludes the upper bound, so chance is 0 to 9 and each value
 			// is a 10% share.
-			int reset = Random.Range(0, 10);
+			int chance = Random.Range(0, 10);
 			if(Global_FT.gameDif == Global_FT.Difficulty.Easy)
 			{
 				// Easy gives 10% top (0), 30% mid (1-3) and 60% bottom (4-9).
-				if(reset == 0)
+				if(chance == 0)
 				{
 					target = 3;//top
 				}
-				else if (reset <= 3)
+				else if (chance <= 3)
 				{
 					target = 2; //mid
 				}
@@ -180,11 +180,11 @@ public class EnemyAI : Character_FT
 			else if (Global_FT.gameDif == Global_FT.Difficulty.Norm)
 			{
 				// Norm gives 20% top (0-1), 50% mid (2-6) and 30% bottom (7-9).
-				if(reset <= 1)
+				if(chance <= 1)
 				{
 					target = 3;
 				}
-				else if (reset <= 6)
+				else if (chance <= 6)
 				{
 					target = 2;
 				}
@@ -196,7 +196,7 @@ public class EnemyAI : Character_FT
 			else if (Global_FT.gameDif == Global_FT.Difficulty.Hard)
 			{
 				// Hard never picks the bottom line: 40% mid (0-3) and 60% top (4-9).
-				if (reset <= 3)//0-3
+				if (chance <= 3)//0-3
 				{
 					target = 2;
 				}

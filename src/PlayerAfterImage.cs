@@ -176,9 +176,9 @@ public class PlayerAfterImage : Character_FT
 
 			// Hoops too near the edge are dropped. For example, moveMod 2 gives a limit of 60 - 10
 			// = 50 units either side.
-			float targetMaxSpd = 60 - moveMod * 5;
-			if (targetHoop.transform.position.x > targetMaxSpd ||
-			    targetHoop.transform.position.x < -targetMaxSpd) {
+			float travelMax = 60 - moveMod * 5;
+			if (targetHoop.transform.position.x > travelMax ||
+			    targetHoop.transform.position.x < -travelMax) {
 				targetHoop = null;
 				return;
 			}

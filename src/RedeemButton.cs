@@ -168,12 +168,12 @@ public class RedeemButton : MonoBehaviour {
 		try{
 			Debug.LogWarning(response.DataAsText);
 
-			var dictExcel = (List<System.Object>)Json.Deserialize(response.DataAsText);
+			var errors = (List<System.Object>)Json.Deserialize(response.DataAsText);
 			
-			foreach (var obj in dictExcel) {
+			foreach (var obj in errors) {
 				
-				Dictionary<string, System.Object> groceryData = (Dictionary<string, System.Object>)(obj);
-				Dictionary<string, System.Object> details = (Dictionary<string, System.Object>)(groceryData["details"]);
+				Dictionary<string, System.Object> error = (Dictionary<string, System.Object>)(obj);
+				Dictionary<string, System.Object> details = (Dictionary<string, System.Object>)(error["details"]);
 				
 				foreach(var shopInfo in details)
 				{
@@ -192,7 +192,7 @@ public class RedeemButton : MonoBehaviour {
 		}
 		catch(Exception E){
 			try{
-				var dictExcel = (Dictionary<string, System.Object>)Json.Deserialize(response.DataAsText);
+				var coupon = (Dictionary<string, System.Object>)Json.Deserialize(response.DataAsText);
 
                 OpenCodeWindow();
                 API_GARVARO.Instance.Transaction(m_cost, false);
@@ -222,17 +222,17 @@ public class RedeemButton : MonoBehaviour {
 
     private void OpenCodeWindow() 
     {
-		GameObject temptorm_emailButtonnotdatparent = gameObject;
-		GameObject temptorm_emailButton = gameObject;
-		while (temptorm_emailButtonnotdatparent.name != "RedeemWindow")
+		GameObject redeemWindow = gameObject;
+		GameObject codeWindow = gameObject;
+		while (redeemWindow.name != "RedeemWindow")
 		{
-			temptorm_emailButtonnotdatparent = temptorm_emailButtonnotdatparent.transform.parent.gameObject;
+			redeemWindow = redeemWindow.transform.parent.gameObject;
 		}
-		temptorm_emailButton = temptorm_emailButtonnotdatparent.transform.FindChild("CodeWindow").gameObject;
+		codeWindow = redeemWindow.transform.FindChild("CodeWindow").gameObject;
 
         GameObject.Find("tk2dUIManagerGARVARO").GetComponent<UI>().couponClicked();
 
-		temptorm_emailButton.GetComponent<CodeMenu>().ChangeCode(m_code, m_cost, m_discount, m_isPercentage, m_MysteryItemLink, m_MysteryItemName);
+		codeWindow.GetComponent<CodeMenu>().ChangeCode(m_code, m_cost, m_discount, m_isPercentage, m_MysteryItemLink, m_MysteryItemName);
         GameObject.Find("tk2dUIManagerGARVARO").GetComponent<UI>().autoSendEmailToFB();
     }
 }
