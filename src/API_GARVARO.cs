@@ -183,11 +183,9 @@ public class API_GARVARO : MonoBehaviour {
 
     void OnClickRefreshButton()
     {
-        bool a = isAdd;
-
         ErrorWindow.SetActive(false);
 
-        Transaction(coins, a);
+        Transaction(coins, isAdd);
     }
 
     public void OnClickBackButton()
@@ -291,7 +289,7 @@ public class API_GARVARO : MonoBehaviour {
                 
                 foreach (KeyValuePair<string, object> pair in user)
                 {
-                    if (pair.Key.ToString() == "active")
+                    if (pair.Key == "active")
                     {
                         if (pair.Value.ToString() == "True")
                         {
@@ -475,9 +473,6 @@ public class API_GARVARO : MonoBehaviour {
 
         var dict = Json.Deserialize(response.DataAsText) as Dictionary<string, object>;
 
-        var dictNoDelegate = dict;
-
-
         var message = (string)dict["message"];
 
         if (message == "Player not found.")
@@ -486,9 +481,9 @@ public class API_GARVARO : MonoBehaviour {
             return;
         }
 
-        foreach (KeyValuePair<string, object> pair in dictNoDelegate)
+        foreach (KeyValuePair<string, object> pair in dict)
         {
-            if (pair.Key.ToString() == "data")
+            if (pair.Key == "data")
             {
                 try
                 {

@@ -87,7 +87,7 @@ public class CodeMenu : MonoBehaviour {
 		{
 			if (m_discount != "100")
 			{
-				m_discount = m_discount.ToString()+"% off coupon";
+				m_discount = m_discount+"% off coupon";
 			}
 			else
 			{
@@ -97,7 +97,7 @@ public class CodeMenu : MonoBehaviour {
 		else
 		{
 			//remove the dot
-			m_discount = m_discount.ToString().Trim(new char[]{'.'});
+			m_discount = m_discount.Trim(new char[]{'.'});
 			m_discount = "$"+m_discount+" off coupon";
 		}
 

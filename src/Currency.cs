@@ -14,6 +14,5 @@ public class Currency : MonoBehaviour {
 
 
     void AddCurrency() {
-        int AmountOfCoins = 0;
     }
 }

@@ -11,11 +11,10 @@ public class InitGav3 : MonoBehaviour {
         // Instantiate adds.
         if (!GameObject.Find("GAv3(Clone)(Clone)"))
         {
-            GameObject newObj = Gav3;
-            Instantiate(newObj);
+            Instantiate(Gav3);
             // Renames the prefab asset, not the instance; the instance takes this name plus
             // "(Clone)".
-            newObj.name = "GAv3(Clone)";
+            Gav3.name = "GAv3(Clone)";
             GoogleAnalyticsV4.instance.StartSession();
         }
     }

@@ -86,7 +86,7 @@ public class RedeemButton : MonoBehaviour {
 
             byte[] randomBytes = new byte[4];
             m_random.GetBytes(randomBytes);
-            tempChar = m_codeValues[BitConverter.ToUInt32(randomBytes, 0) % 62];
+            tempChar = m_codeValues[BitConverter.ToUInt32(randomBytes, 0) % m_codeValues.Length];
             randomCode += tempChar.ToString();
         }
 
@@ -143,7 +143,7 @@ public class RedeemButton : MonoBehaviour {
         hashTable.Add("type", type);
         hashTable.Add("name", m_code);
         hashTable.Add("amount", m_discount);
-        hashTable.Add("expires", rfc822.ToString());
+        hashTable.Add("expires", rfc822);
         hashTable.Add("enabled", true);
 
         Hashtable hashAppliesTo = new Hashtable();
@@ -179,7 +179,7 @@ public class RedeemButton : MonoBehaviour {
 				{
                     if (shopInfo.Key == "conflict_reason")
                     {
-                        string varifier = "A coupon with the code \'" + m_code.ToString() + "\' already exists.";
+                        string varifier = "A coupon with the code \'" + m_code + "\' already exists.";
                         if (shopInfo.Value.ToString() == varifier)
                         {
                             StartCoroutine("SendRandomCode");

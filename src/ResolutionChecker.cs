@@ -22,14 +22,8 @@ public class ResolutionChecker : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		string sss;
-
-
 		float height_Width_diff = (float)Screen.height/(float)Screen.width;
 
-		sss = "width: "+Screen.width+", height: "+Screen.height+", h/w: "+height_Width_diff;
-		
-		
 		if (height_Width_diff<=1.65)
 		{
 			m_backButton.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels = new Vector2(-200,100);

@@ -38,40 +38,40 @@ public class SoundManager: MonoBehaviour
 		return string.Empty;
 
     if (channelIdx == 12 && audiosource12.clip != null)
-        return audiosource12.clip.name.ToString();
+        return audiosource12.clip.name;
 
     if (channelIdx == 11 && audiosource11.clip != null)
-        return audiosource11.clip.name.ToString();
+        return audiosource11.clip.name;
 
     if (channelIdx == 10 && audiosource10.clip != null)
-        return audiosource10.clip.name.ToString();
+        return audiosource10.clip.name;
 	
 	if (channelIdx == 9 && audiosource9.clip != null)
-        return audiosource9.clip.name.ToString();
+        return audiosource9.clip.name;
 	
 	if (channelIdx == 8 && audiosource8.clip != null)
-        return audiosource8.clip.name.ToString();
+        return audiosource8.clip.name;
 	
 	if (channelIdx == 7 && audiosource7.clip != null)
-        return audiosource7.clip.name.ToString();
+        return audiosource7.clip.name;
 	
 	if (channelIdx == 6 && audiosource6.clip != null)
-        return audiosource6.clip.name.ToString();
+        return audiosource6.clip.name;
 	
 	if (channelIdx == 5 && audiosource5.clip != null)
-        return audiosource5.clip.name.ToString();
+        return audiosource5.clip.name;
 	
 	if (channelIdx == 4 && audiosource4.clip != null)
-        return audiosource4.clip.name.ToString();
+        return audiosource4.clip.name;
 	
 	if (channelIdx == 3 && audiosource3.clip != null)
-        return audiosource3.clip.name.ToString();
+        return audiosource3.clip.name;
 	
 	if (channelIdx == 2 && audiosource2.clip != null)
-        return audiosource2.clip.name.ToString();
+        return audiosource2.clip.name;
 	
 	if (channelIdx == 1 && audiosource1.clip != null)
-        return audiosource1.clip.name.ToString();
+        return audiosource1.clip.name;
 	
     return string.Empty;
   }
