@@ -101,7 +101,7 @@ public static partial class Scenes
 
 		// Three lines of three boards, 60 apart; top and bottom run right, the middle left.
 		string[] lines = { "Top", "Mid", "Bot" };
-		for (int l = 0; l < 3; l++)
+		for (int l = 0; l < lines.Length; l++)
 		{
 			GameObject line = At(Obj("Board_Line " + lines[l]), 0, 40 - 20 * l);
 			for (int b = 0; b < 3; b++)

@@ -98,7 +98,7 @@ public static partial class Scenes
 		string[] heroes = { "Wildshot", "Alphamax", "Starna", "SwiftSlinger", "KidLatte" };
 		GameObject[] heroObjs = new GameObject[5], locks = new GameObject[5], lights = new GameObject[5];
 		tk2dSprite[] efx = new tk2dSprite[5];
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < heroes.Length; i++)
 		{
 			heroObjs[i] = Obj(heroes[i], store);
 			Sprite("Body", heroObjs[i]).gameObject.AddComponent<tk2dSpriteAnimator>();

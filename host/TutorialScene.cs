@@ -79,7 +79,7 @@ public static partial class Scenes
 
 		// The final trial's three lines, three boards each, running as in a round; each stage's own boards stand still.
 		string[] lines = { "Top", "Mid", "Bot" };
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < lines.Length; i++)
 		{
 			GameObject line = Obj("Board_Line " + lines[i], (GameObject)null, null, false);
 			for (int x = -60; x <= 60; x += 60) TutorialHoop(line, x, 40 - 20 * i, i, Board.BoardType.Normal);
