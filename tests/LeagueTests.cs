@@ -1,4 +1,4 @@
-// Issue 11: a league round from the League map - the map, the round and its controls, game over, the time bonus,
+// A league round from the League map - the map, the round and its controls, game over, the time bonus,
 // sharing and District 1's tutorial prompt.
 using System.Linq;
 using UnityEngine;
@@ -7,10 +7,10 @@ using Xunit;
 public class LeagueTests
 {
 	// Screen pixels (1280x720, camera size 80): throws at the top line (world y 40) and the bottom line (world y 0).
-	const string Top = "touch 640 540", Bot = "touch 640 360";
+	const string Top = "touch 640 540", Bottom = "touch 640 360";
 	// A board of each line passes over the hero (x 0) every 6 s: a top throw then drops through a top and a middle
 	// rim (2 hits: 70), a bottom throw through a bottom rim (10). 230 points after about 15 s of play.
-	static readonly string[] Win = { "wait 1.45", Top, "wait 3.4", Bot, "wait 2.6", Top, "wait 3.4", Bot, "wait 2.6", Top, "wait 2" };
+	static readonly string[] Win = { "wait 1.45", Top, "wait 3.4", Bottom, "wait 2.6", Top, "wait 3.4", Bottom, "wait 2.6", Top, "wait 2" };
 
 	// As a player: the title, the League map, the open district, play; then the round's 5.5 s opening.
 	static void Enter(int district, string wait = "wait 5.6", bool tutorialDone = true, string platform = null, bool rewards = false)
@@ -83,7 +83,7 @@ public class LeagueTests
 		Play.Do(Top, "wait 3");
 		Assert.Contains("text PlayerScore: 70", Play.Screen());
 		Assert.Contains("sprite ComboHits: 2 hits", Play.Screen());
-		Play.Do("wait 0.4", Bot, "wait 2");
+		Play.Do("wait 0.4", Bottom, "wait 2");
 		Assert.Contains("text PlayerScore: 80", Play.Screen());
 
 		for (int i = 0; i < 10; i++) Play.Do("touch 900 100");
@@ -96,7 +96,7 @@ public class LeagueTests
 	{
 		Enter(6);
 		int before = 0;
-		global::Bot.Run(110, null, () =>
+		Bot.Run(110, null, () =>
 		{
 			if (Play.Find<tk2dSprite>("ComboHits").CurrentSpriteName == "3 hits") return true;
 			before = Global_FT.PlayerScore;
