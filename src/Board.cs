@@ -288,8 +288,7 @@ public class Board : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
 
-        // Comment above is reversed: this branch runs for power-up boards only.
-        if (boardType != BoardType.Normal)	//its a normal board so don't do anything
+        if (boardType != BoardType.Normal)	//only a power-up board does anything here
         {
             if (boardType == BoardType.Wide)
             {

@@ -832,7 +832,7 @@ public class GameManager_FT : MonoBehaviour {
 		{
 			Stars[0].gameObject.SetActive(true);
 			Stars[0].Play();
-			// These interim texts only animate the count upward; line 889 sets the final amount.
+			// These interim texts only animate the count upward; the end of this method sets the final amount.
 			MedalsCollected.text = (medalGet / 4).ToString();
 			SoundManager.PlayClip("star_ring", -1);
 			yield return new WaitForSeconds(0.5f);

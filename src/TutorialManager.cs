@@ -294,7 +294,7 @@ public class TutorialManager : MonoBehaviour
             TutorialPanel.SetActive(false);
             prevState = curState;
             curState = nxtState;
-            // isTutStageDone is never set true in the shown code, so this guard only stops at End.
+            // isTutStageDone is never set true, so this guard only stops at End.
             if (curState < TutorialState.End && !isTutStageDone)
             {
                 isTutStageDone = false;

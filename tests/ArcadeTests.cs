@@ -1,4 +1,4 @@
-// Jobs of the arcade round and of sharing the arcade best, played from "_Main" through the Arcade panel.
+// The arcade round and sharing the arcade best, played from "_Main" through the Arcade panel.
 using System.Linq;
 using UnityEngine;
 using Xunit;

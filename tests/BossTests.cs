@@ -1,4 +1,4 @@
-// Jobs of boss rounds, power-up boards, hero supers, falling rockets, phasing boards and warnings, run in "_Game".
+// Boss rounds, power-up boards, hero supers, falling rockets, phasing boards and warnings, run in "_Game".
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The small components (issue 15) in the scenes the start places them in.
+// The small components in the scenes the start places them in.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The rewards plug-in's jobs (issue 14), played from the menu and on the rewards test screen against the stand-in server.
+// The rewards plug-in, played from the menu and on the rewards test screen against the stand-in server.
 using System;
 using System.Text.Json.Nodes;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The tutorial (issue 13, job 3) through the "_TutorialGame" scene, with the editor's controls: the Horizontal axis
+// The tutorial through the "_TutorialGame" scene, with the editor's controls: the Horizontal axis
 // walks, a tap throws (pixel y 360 + 4.5 y aims at world height y). Stage boards stand at x -50, 0, 50 and heights
 // 0, 20, 40; the player starts at x 0 and walks 100 units a second.
 using UnityEngine;
