@@ -216,7 +216,7 @@ namespace UnityEngine
 					}
 			}
 			if (!building && copy.InScene && copy.activeInHierarchy) Activate(copy);
-			return original is GameObject ? (Object)copy : map[original];
+			return original is GameObject ? copy : map[original];
 		}
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
@@ -283,7 +283,7 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
 				if (y is WaitForSeconds) co.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
-				co.waitFor = y ?? (object)"frame";
+				co.waitFor = y ?? "frame";
 				return;
 			}
 			co.done = true;
